@@ -1,0 +1,38 @@
+public class SigninRewardData : IData {
+	static SigninRewardData instance;
+	SigninRewardData()
+	{
+		InitData("Data/SigninRewardData");
+	}
+	
+	public static SigninRewardData Instance{
+		get{
+			if(instance == null)
+				instance = new SigninRewardData ();
+			return instance;
+		}
+	}
+
+	/// <summary>
+	/// The cell is split on '|', so "3|5" gives [3, 5].
+	/// </summary>
+	public int[] GetRewardId(int id)
+	{
+		string str = base.GetProperty ("RewardId", id);
+		return ConvertTool.StringToAnyTypeArray<int> (str, '|');
+	}
+
+	/// <summary>
+	/// Uses the same '|' format as GetRewardId.
+	/// </summary>
+	public int[] GetRewardCount(int id)
+	{
+		string str = base.GetProperty ("RewardCount", id);
+		return ConvertTool.StringToAnyTypeArray<int> (str, '|');
+	}
+
+	public string GetNote(int id)
+	{
+		return base.GetProperty ("Note", id);
+	}
+}
