@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The start: registers a builder for each scene, doing what the scene files did.
+/// </summary>
+public static class GameScenes
+{
+	public static void Register()
+	{
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// What the scene builders share: children by name, and the wiring a scene file held.
+/// </summary>
+public static class SceneTools
+{
+	public static GameObject Child(Transform parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		if (parent != null)
+		{
+			child.transform.SetParent(parent, false);
+		}
+		return child;
+	}
+
+	public static T Add<T>(Transform parent, string name) where T : Component
+	{
+		T component = Child(parent, name).AddComponent<T>();
+		Wire(component);
+		return component;
+	}
+
+	/// <summary>
+	/// Gives each public field of the component that holds an object, a transform or a component,
+	/// and is still empty, a child of its own named after the field; the game's own components on
+	/// those children are wired in turn.
+	/// </summary>
+	public static void Wire(Component component)
+	{
+		foreach (FieldInfo field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			Type type = field.FieldType;
+			if (field.GetValue(component) != null)
+			{
+				continue;
+			}
+			if (type == typeof(GameObject))
+			{
+				field.SetValue(component, Child(component.transform, field.Name));
+			}
+			else if (type == typeof(Transform))
+			{
+				field.SetValue(component, Child(component.transform, field.Name).transform);
+			}
+			else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+			{
+				Component part = Child(component.transform, field.Name).AddComponent(type);
+				field.SetValue(component, part);
+				if (type.Assembly == typeof(SceneTools).Assembly)
+				{
+					Wire(part);
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Builds a prefab as an asset and registers it for Resources.Load.
+	/// </summary>
+	public static GameObject Prefab(string path, Func<GameObject> build)
+	{
+		GameObject prefab = EngineLoop.CreateAsset(build);
+		EngineLoop.RegisterPrefab(path, prefab);
+		return prefab;
+	}
+
+	/// <summary>
+	/// A prefab of one component, wired.
+	/// </summary>
+	public static GameObject Prefab<T>(string path) where T : Component
+	{
+		return Prefab(path, () =>
+		{
+			GameObject root = new GameObject(typeof(T).Name);
+			Wire(root.AddComponent<T>());
+			return root;
+		});
+	}
+}
