@@ -114,7 +114,10 @@ public static class Program
 
 	private static void Print(Transform transform, string path, StringBuilder screen)
 	{
-		if (!transform.gameObject.activeSelf)
+		// A box that has slid off the screen is left active by its Hide.
+		Vector3 position = transform.localPosition;
+		bool offScreen = transform.GetComponent<UIBoxBase>() != null && (Mathf.Abs(position.x) >= 1000 || Mathf.Abs(position.y) >= 1000);
+		if (!transform.gameObject.activeSelf || offScreen)
 		{
 			return;
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using KUtils;
 
 /// <summary>
 /// One shared dimming backdrop. Each call moves it onto a layer and sorting order just under the

@@ -106,11 +106,11 @@ public class GameGiftBox : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 	
-	public void Show(GiftType giftType, GameGiftBoxCallBackHandler CallBackEvent, bool resumeGame)
+	public void Show(GiftType giftType, GameGiftBoxCallBackHandler CallBackEvent, bool? resumeGame = null)
 	{
 		this.giftType=giftType;
 		this.GameGiftBoxCallBackEvent=CallBackEvent;
-		this.resumeGame=resumeGame;
+		this.resumeGame=resumeGame ?? !MonoSingletonBase<GameData>.Instance.IsPause;
 		
 		if(this.resumeGame)
 		{

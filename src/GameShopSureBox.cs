@@ -63,7 +63,7 @@ public class GameShopSureBox : MonoBehaviour
             case ShopItemType.Coin:
                 switch (itemData.giftType)
                 {
-                    case GiftType.Nothing:
+                    case ShopItemType.Null:
                         // The child names are looked up at run time, so renaming a child in the
                         // prefab breaks this lookup.
                         CoinCount.transform.FindChild("BuyCountText").GetComponent<EasyFontTextMesh>().text = itemData.buyCount;
@@ -94,7 +94,7 @@ public class GameShopSureBox : MonoBehaviour
             case ShopItemType.StrengthGift:
                 switch (itemData.giftType)
                 {
-                    case GiftType.Nothing:
+                    case ShopItemType.Null:
                         JewelCount.transform.FindChild("BuyCountText").GetComponent<EasyFontTextMesh>().text = itemData.buyCount;
                         JewelCount.transform.FindChild("BuyIconSprite").GetComponent<tk2dSprite>().SetSprite(itemData.buyIconName);
 

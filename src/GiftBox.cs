@@ -112,7 +112,7 @@ public class GiftBox : UIBoxBase
     //=====================================================================
     //=====================             Show           ====================
     //=====================================================================
-    public void Show(GiftType giftType, GiftBoxCallBackHandler CallBackEvent)
+    public void Show(GiftType giftType, GiftBoxCallBackHandler CallBackEvent = null)
     {
 
         //马甲包 礼包展示逻辑

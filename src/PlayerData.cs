@@ -747,6 +747,7 @@ public class PlayerData : SingletonBase<PlayerData>
         GoldenBottle,
         RedBottle,
         OwnSkill,
+        ExtraCoin,
     }
 
     /// <summary>

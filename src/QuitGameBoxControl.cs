@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Utility;
 
 /// <summary>
 /// Quit confirmation dialog that slides in from above over a black background.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utility;
 
 /// <summary>
 /// Central switchboard for menu dialogs. Each Show records the dialog that was current as the new

@@ -28,6 +28,7 @@ public class tk2dSlicedSprite : tk2dBaseSprite
 public class tk2dClippedSprite : tk2dBaseSprite
 {
     public Vector2 clipTopRight = new Vector2(1, 1);
+    public Rect ClipRect = new Rect(0, 0, 1, 1);
 }
 
 public class tk2dTextMesh : MonoBehaviour
@@ -41,6 +42,10 @@ public class EasyFontTextMesh : MonoBehaviour
     public Color FontColorTop = Color.white;
     public Color FontColorBottom = Color.white;
     public Color OutlineColor = Color.black;
+    public bool EnableShadow;
+    public Color ShadowColor = Color.black;
+    public bool EnableOutline;
+    public int LineOfNum;
 }
 
 public class tk2dCameraResolutionOverride

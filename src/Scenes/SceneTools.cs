@@ -25,6 +25,17 @@ public static class SceneTools
 	}
 
 	/// <summary>
+	/// Rows named prefix + number, from the first number on, each with its component wired.
+	/// </summary>
+	public static void Rows<T>(Transform parent, string prefix, int first, int count) where T : Component
+	{
+		for (int i = first; i < first + count; i++)
+		{
+			Add<T>(parent, prefix + i);
+		}
+	}
+
+	/// <summary>
 	/// Gives each public field of the component that holds an object, a transform or a component,
 	/// and is still empty, a child of its own named after the field; the game's own components on
 	/// those children are wired in turn.
@@ -71,13 +82,17 @@ public static class SceneTools
 	/// <summary>
 	/// A prefab of one component, wired.
 	/// </summary>
-	public static GameObject Prefab<T>(string path) where T : Component
+	public static GameObject Prefab<T>(string path, Action<T> finish = null) where T : Component
 	{
 		return Prefab(path, () =>
 		{
-			GameObject root = new GameObject(typeof(T).Name);
-			Wire(root.AddComponent<T>());
-			return root;
+			T component = new GameObject(typeof(T).Name).AddComponent<T>();
+			Wire(component);
+			if (finish != null)
+			{
+				finish(component);
+			}
+			return component.gameObject;
 		});
 	}
 }

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// 食人鱼: an obstacle monster that can be kicked aside; ObstacleBase calls LeftHurt or RightHurt
+/// when the player kicks it to that side.
+/// </summary>
+public class Chomper : ObstacleBase
+{
+	public Animation anim;
+
+	/// <summary>
+	/// 被踢向左边
+	/// </summary>
+	public void LeftHurt()
+	{
+		if (anim != null)
+		{
+			anim.Play("LeftHurt");
+		}
+	}
+
+	/// <summary>
+	/// 被踢向右边
+	/// </summary>
+	public void RightHurt()
+	{
+		if (anim != null)
+		{
+			anim.Play("RightHurt");
+		}
+	}
+
+	public override void Reset()
+	{
+		if (anim != null)
+		{
+			anim.Stop();
+		}
+		base.Reset();
+	}
+}

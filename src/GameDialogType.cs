@@ -1,0 +1,21 @@
+public enum GameDialogType
+{
+	Game,
+	GamePauseBox,
+	GameRebornBox,
+	GameScoreBox,
+	GameHelpBox,
+	GameProtectShieldBox,
+	RoleRelayBox,
+	GameRewardBox,
+	GameQuitBox,
+	UnLockWuJinBox,
+	GameShopBox,
+	GameGiftBox,
+	GameOneKeyFullLevelBox,
+	RebornGuideBox,
+	UpgradeGuideBox,
+	GameShopSureBox,
+	GameWaitingBox,
+	GameModelBox
+}

@@ -1,0 +1,7 @@
+public enum GuideType
+{
+	Left,
+	Right,
+	Jump,
+	Roll
+}

@@ -1,0 +1,5 @@
+public enum MagicParticleType
+{
+	CoinParticle,
+	BombParticle
+}

@@ -1,0 +1,7 @@
+public enum PlayerActionState
+{
+	Null,
+	None,
+	TurnLeft,
+	TurnRight
+}

@@ -1,0 +1,8 @@
+public enum PlayerFlyState
+{
+	Null,
+	BeforeFlyLeft,
+	AfterFlyLeft,
+	BeforeFlyRight,
+	AfterFlyRight
+}

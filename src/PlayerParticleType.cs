@@ -1,0 +1,27 @@
+public enum PlayerParticleType
+{
+	AiMaSkill,
+	DeadSkill,
+	DuXiaoLaSkill,
+	DuoDuoSkill,
+	Fly,
+	FullPower,
+	GetBottle,
+	GetCoin,
+	GetProp,
+	GetScore,
+	Invincible,
+	JLKJParticle,
+	LanFeiSkill,
+	Magnet,
+	PhysicalPower,
+	ProtectShield,
+	Roll,
+	SpeedUp,
+	TakePhoto,
+	XiaoBaiSkill,
+	XieTui,
+	XuZhiYiSkill,
+	XunYun,
+	ZhangXiaoJiaoSkill
+}

@@ -1,0 +1,6 @@
+public enum PlayerRoadState
+{
+	StraightRoad,
+	LowBridge,
+	TunnelRoad
+}

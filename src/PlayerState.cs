@@ -1,0 +1,9 @@
+public enum PlayerState
+{
+	Null,
+	Running,
+	Jump,
+	Roll,
+	FlyLeft,
+	FlyRight
+}

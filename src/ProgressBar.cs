@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// A bar whose front sprite is as wide as the shown fraction of BarFrontLength.
+/// </summary>
+public class ProgressBar : MonoBehaviour
+{
+	public tk2dSlicedSprite BarFront;
+	public float BarFrontLength = 170;
+
+	/// <summary>
+	/// progress is a fraction of the whole bar. It is clamped to 0..1, so an overfull value (a
+	/// conversion with more material than needed) shows a full bar. The height is kept.
+	/// </summary>
+	public void SetProgress(float progress)
+	{
+		BarFront.dimensions = new Vector2(BarFrontLength * Mathf.Clamp01(progress), BarFront.dimensions.y);
+	}
+}

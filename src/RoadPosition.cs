@@ -1,0 +1,9 @@
+public enum RoadPosition
+{
+	Null,
+	SecondaryLeft,
+	MainLeft,
+	MainMiddle,
+	MainRight,
+	SecondaryRight
+}

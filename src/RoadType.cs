@@ -1,0 +1,6 @@
+public enum RoadType
+{
+	CorridorStraight,
+	ElevatorStraight,
+	OfficeStraight
+}
