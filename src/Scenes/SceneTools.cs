@@ -70,6 +70,20 @@ public static class SceneTools
 	}
 
 	/// <summary>
+	/// The buy buttons' colliders, which the pay boxes resize.
+	/// </summary>
+	public static void ButtonColliders(Transform root)
+	{
+		foreach (Transform part in root.GetComponentsInChildren<Transform>(true))
+		{
+			if (part.name == "BuyBtn")
+			{
+				part.gameObject.AddComponent<BoxCollider>();
+			}
+		}
+	}
+
+	/// <summary>
 	/// Builds a prefab as an asset and registers it for Resources.Load.
 	/// </summary>
 	public static GameObject Prefab(string path, Func<GameObject> build)

@@ -74,6 +74,7 @@ public static class UIScene
 		controller.niuDanBox = NiuDanBox(root);
 		controller.waitingBox = Box<WaitingBox>(root, "WaitingBox");
 
+		ButtonColliders(root);
 		root.gameObject.SetActive(true);
 	}
 

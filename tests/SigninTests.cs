@@ -1,0 +1,43 @@
+using System;
+using Xunit;
+
+public class SigninTests
+{
+	[Fact]
+	public void SigningInGrantsTheDaysRewardAndIsKeptForToday()
+	{
+		string folder = GameRun.Start();
+		Assert.Equal(UIBoxType.SigninBox, UIController.Instance.curBoxType);
+
+		GameRun.Tap("SigninBox", "OnClick");
+		Assert.True(SigninBox.Instance.AwardContent.activeSelf);
+		GameRun.Tap("SigninBox", "SureButton");
+
+		Assert.Equal(500, PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin));
+		Assert.Equal(1, PlayerData.Instance.GetSignInTimes());
+		Assert.Equal(UIBoxType.MainInterface, UIController.Instance.curBoxType);
+		Assert.NotEmpty(PlayerData.Instance.GetMeiRiAchievementIds());
+		PlayerData.Instance.SaveData();
+
+		GameRun.Start(saveFolder: folder);
+		Assert.True(SigninBox.Instance.IsSignIn);
+		Assert.Equal(UIBoxType.MainInterface, UIController.Instance.curBoxType);
+	}
+
+	[Theory]
+	[InlineData(1.5, 3, 4)]
+	[InlineData(3, 3, 1)]
+	public void AStreakGoesOnTheNextDayAndRestartsAfterTwoDays(double daysAgo, int count, int countAfter)
+	{
+		string folder = GameRun.Start();
+		PlayerData.Instance.SetSignInTimes(count);
+		PlayerData.Instance.SetLastSignInDate(DateTime.Now.AddDays(-daysAgo).ToString());
+		PlayerData.Instance.SaveData();
+
+		GameRun.Start(saveFolder: folder);
+		GameRun.Tap("SigninBox", "OnClick");
+		GameRun.Tap("SigninBox", "SureButton");
+
+		Assert.Equal(countAfter, PlayerData.Instance.GetSignInTimes());
+	}
+}
