@@ -8,5 +8,6 @@ public static class GameScenes
 	public static void Register()
 	{
 		EngineLoop.RegisterScene("UIScene", UIScene.Build);
+		EngineLoop.RegisterScene("PlayGameScene", PlayGameScene.Build);
 	}
 }

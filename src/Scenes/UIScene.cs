@@ -56,7 +56,7 @@ public static class UIScene
 		Rows<GamePlayerSkillItemData>(conversionCenter.playerSkillBox.PlayerSkillList, "SkillItem", 1, ConversionCenterData.Instance.GetDataRow());
 		controller.conversionCenterBox = conversionCenter;
 		controller.keyConversionBox = KeyConversionBox(root);
-		controller.duplicateBox = Box<DuplicateBoxManage>(root, "DuplicateBox");
+		controller.duplicateBox = DuplicateBox(root);
 		controller.strengthBox = Box<StrengthBoxManage>(root, "StrengthBox");
 		controller.giftBox = GiftBox(root);
 		controller.levelInfoBox = LevelInfoBox(root);
@@ -67,7 +67,7 @@ public static class UIScene
 		controller.achievementBox = Box<AchievementBox>(root, "AchievementBox");
 		controller.playerSkillBox = PlayerSkillBox(root);
 		controller.oneKeyFullLevelBox = Box<OneKeyFullLevelBox>(root, "OneKeyFullLevelBox");
-		controller.playerWakeUpBox = Box<PlayerWakeUpBox>(root, "PlayerWakeUpBox");
+		controller.playerWakeUpBox = PlayerWakeUpBox(root);
 		controller.activityNoticeBox = Box<ActivityNoticeBox>(root, "ActivityNoticeBox");
 		controller.oneKeySkillFullLevelBox = Box<OneKeySkillFullLevelBox>(root, "OneKeySkillFullLevelBox");
 		controller.doubleCoinBox = Box<DoubleCoinBox>(root, "DoubleCoinBox");
@@ -112,6 +112,17 @@ public static class UIScene
 		}
 	}
 
+	/// <summary>
+	/// Wired parts go inside the content that is switched on and off with them.
+	/// </summary>
+	private static void Inside(GameObject content, params Component[] parts)
+	{
+		foreach (Component part in parts)
+		{
+			part.transform.SetParent(content.transform, false);
+		}
+	}
+
 	private static void Stars(Transform parent, int count, bool withFront)
 	{
 		for (int i = 0; i < count; i++)
@@ -144,6 +155,13 @@ public static class UIScene
 			Child(gift.transform, "NameText").AddComponent<EasyFontTextMesh>();
 			Child(gift.transform, "CountText").AddComponent<tk2dTextMesh>();
 		}
+		Inside(upgradePart.UpgradeBtn, upgradePart.upgradeCountText, upgradePart.upgradeTypeSprite);
+		Inside(upgradePart.FullLevelContent, upgradePart.GiftListTran, upgradePart.FullLevelBtnCollider, upgradePart.FullLevelText);
+		Inside(upgradePart.DescContent, upgradePart.DescText);
+		Inside(upgradePart.PowerUpgradeContent, upgradePart.PowerOriginalText, upgradePart.PowerUpgradeText);
+		Inside(upgradePart.PowerFullLevelContent, upgradePart.PowerFullLevelText);
+		Inside(upgradePart.CoinUpgradeContent, upgradePart.CoinOriginalText, upgradePart.CoinUpgradeText);
+		Inside(upgradePart.CoinFullLevelContent, upgradePart.CoinFullLevelText);
 		modelBox.selectPart = selectPart;
 		modelBox.SelectPart = selectPart.gameObject;
 		modelBox.UpgradePart = upgradePart.gameObject;
@@ -165,6 +183,29 @@ public static class UIScene
 		emptyLabel.AddComponent<TextMesh>();
 		emptyLabel.AddComponent<EnptyLableControl>();
 		box.ShowReward.SetActive(false);
+		return box;
+	}
+
+	/// <summary>
+	/// The level map, with the clouds that drift over it.
+	/// </summary>
+	private static UIBoxBase DuplicateBox(Transform root)
+	{
+		DuplicateBoxManage box = Box<DuplicateBoxManage>(root, "DuplicateBox");
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject cloud = Child(box.cloudEffect.transform, "Cloud" + i);
+			cloud.transform.localPosition = new Vector3(-300 + 300 * i, 250, 0);
+			cloud.AddComponent<tk2dSprite>().SetSprite("cloud");
+		}
+		return box;
+	}
+
+	private static UIBoxBase PlayerWakeUpBox(Transform root)
+	{
+		PlayerWakeUpBox box = Box<PlayerWakeUpBox>(root, "PlayerWakeUpBox");
+		Inside(box.GetContent, box.UpdateTypeSprite, box.UpdateCountText);
+		Inside(box.BuyContent, box.BuyText);
 		return box;
 	}
 
@@ -208,6 +249,9 @@ public static class UIScene
 	private static UIBoxBase NiuDanBox(Transform root)
 	{
 		NiuDanMachineBoxControl box = Box<NiuDanMachineBoxControl>(root, "NiuDanBox");
+		box.ScoreLessHint.text = "积分不足";
+		box.NiuDanRewardTran.SetParent(box.NiuDanRewardContent.transform, false);
+		box.NiuDanRewardTran.gameObject.AddComponent<tk2dSprite>();
 		Child(box.NiuDanRewardTran, "RewardCount").AddComponent<tk2dTextMesh>();
 		box.NiuDanRewardContent.SetActive(false);
 		for (int i = 0; i < 8; i++)
@@ -220,12 +264,13 @@ public static class UIScene
 			capsule.AddComponent<tk2dClippedSprite>();
 			capsule.AddComponent<NiuDanController>();
 		}
-		string[] walls = { "Floor", "Left", "Right", "Top", "Front", "Back" };
-		Vector3[] positions = { new Vector3(0, -80, 0), new Vector3(-130, 0, 0), new Vector3(130, 0, 0), new Vector3(0, 160, 0), new Vector3(0, 0, -40), new Vector3(0, 0, 40) };
-		Vector3[] sizes = { new Vector3(300, 20, 100), new Vector3(20, 300, 100), new Vector3(20, 300, 100), new Vector3(300, 20, 100), new Vector3(300, 300, 20), new Vector3(300, 300, 20) };
+		string[] walls = { "bottom", "WallLeft", "WallRight", "WallTop", "WallFront", "WallBack" };
+		// Deep enough to hold the capsule that a drop parks at z 80.
+		Vector3[] positions = { new Vector3(0, -80, 40), new Vector3(-130, 0, 40), new Vector3(130, 0, 40), new Vector3(0, 160, 40), new Vector3(0, 0, -40), new Vector3(0, 0, 120) };
+		Vector3[] sizes = { new Vector3(300, 20, 180), new Vector3(20, 300, 180), new Vector3(20, 300, 180), new Vector3(300, 20, 180), new Vector3(300, 300, 20), new Vector3(300, 300, 20) };
 		for (int i = 0; i < walls.Length; i++)
 		{
-			GameObject wall = Child(box.NiuDanListTran.parent, "Wall" + walls[i]);
+			GameObject wall = Child(box.NiuDanListTran.parent, walls[i]);
 			wall.transform.localPosition = positions[i];
 			wall.AddComponent<BoxCollider>().size = sizes[i];
 		}
@@ -257,21 +302,28 @@ public static class UIScene
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				Child(item.starTran, "Star" + i).AddComponent<tk2dSprite>();
+				Child(item.starTran, "Star" + i).AddComponent<tk2dSprite>().SetSprite("star");
 			}
+			item.playerIconSprite.transform.SetParent(item.playerIconTran, false);
+			item.lightLoveSprite.AddComponent<tk2dSprite>().SetSprite("love_light");
+			item.grayLoveSprite.AddComponent<tk2dSprite>().SetSprite("love_gray");
 		});
 		Prefab<LockLevelItem>("UIScene/LockLevelItem", item =>
 		{
 			Child(item.LeftCloudTran, "CenterCloud").AddComponent<tk2dSprite>();
 			Child(item.LeftCloudTran, "LeftCloud").AddComponent<tk2dSprite>();
+			// The lock shows on the section the player has reached (ShowLock).
+			item.LockBtnTran.gameObject.AddComponent<tk2dSprite>().SetSprite("lock");
+			item.LockBtnTran.gameObject.SetActive(false);
 		});
 		Prefab<AchievementItem>("UIScene/AchievementItem");
 	}
 
 	/// <summary>
-	/// A blank model for each character's prefab name; its animator keeps what is set on it.
+	/// A blank model for each character's prefab name; its animator keeps what is set on it and
+	/// carries the state callback the run's AnimatorManager hands itself to. The run scene shares it.
 	/// </summary>
-	private static void CreateModelPool()
+	public static void CreateModelPool()
 	{
 		SpawnPool pool = PoolManager.Pools.Create("ModelPool");
 		for (int kind = 1; kind <= ModelData.Instance.GetUseModelDataCount(); kind++)
@@ -280,7 +332,7 @@ public static class UIScene
 			pool.AddPrefab(EngineLoop.CreateAsset(() =>
 			{
 				GameObject model = new GameObject(prefabName);
-				model.AddComponent<Animator>();
+				model.AddComponent<Animator>().AddBehaviour<AnimatorStateCallBack>();
 				model.AddComponent<AnimatorManager>();
 				return model;
 			}));
