@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Lists today's daily achievements and the current total stage, one AchievementItem row each, and
@@ -18,8 +17,6 @@ public class AchievementBox : UIBoxBase
 
 	UnityEngine.Object AchievementItemObj;
 
-	float playTime = 0.4f;
-	Vector3 hidePos = new Vector3(0, 1000, 0);
 	/// <summary>
 	/// Rows stack downwards from their list's origin, this far apart.
 	/// </summary>
@@ -44,50 +41,20 @@ public class AchievementBox : UIBoxBase
 
 	public override void Show()
 	{
-		gameObject.SetActive(true);
+		ShowDialog(UIBoxType.AchievementBox);
 		RefreshList();
-		DOTween.Kill(transform, false);
-		if (QualitySetting.IsHighQuality)
-		{
-			transform.localPosition = Vector3.zero;
-			transform.localScale = Vector3.zero;
-			transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutElastic);
-		}
-		else
-		{
-			transform.localScale = Vector3.one;
-			transform.localPosition = hidePos;
-			transform.DOLocalMove(Vector3.zero, playTime).SetEase(Ease.OutBack);
-		}
-		UIBlackBGController.Instance.ShowBlackBG(UIBoxType.AchievementBox, 0f, 0.5f);
 	}
 
 	public override void Hide()
 	{
-		DOTween.Kill(transform, false);
-		transform.DOLocalMove(-hidePos, playTime).SetEase(Ease.InOutBack).OnComplete(HideCallBack);
-		UIController.Instance.Hide(UIBoxType.AchievementBox);
-		UIBlackBGController.Instance.HideBlackBG(UIBoxType.AchievementBox, 0f);
-		MonoSingletonBase<UIEventLayerController>.Instance.SetEventLayer(UIEventLayer.UI);
+		HideDialog(UIBoxType.AchievementBox);
 		// The all-finish claims change the count without going through PlayerData's notification.
 		ModelBox.Instance.ShowTotalAchieveCount();
 	}
 
 	public override void Back()
 	{
-		AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
-		Hide();
-	}
-
-	void HideCallBack()
-	{
-		gameObject.SetActive(false);
-	}
-
-	void CloseBtOnClick()
-	{
-		AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
-		Hide();
+		CloseBtOnClick();
 	}
 
 	/// <summary>

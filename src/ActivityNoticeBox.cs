@@ -1,59 +1,25 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// The new-activity notice. Opening it records today's date as the last time the notice was seen.
 /// </summary>
 public class ActivityNoticeBox : UIBoxBase
 {
-	float playTime = 0.4f;
-	Vector3 hidePos = new Vector3(0, 1000, 0);
-
 	public override void Show()
 	{
 		PlayerData.Instance.SetLastActivityNoticeDate(DateTime.Now.ToString("yyyy-MM-dd"));
 		PlayerData.Instance.SaveData();
-		gameObject.SetActive(true);
-		DOTween.Kill(transform, false);
-		if (QualitySetting.IsHighQuality)
-		{
-			transform.localPosition = Vector3.zero;
-			transform.localScale = Vector3.zero;
-			transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutElastic);
-		}
-		else
-		{
-			transform.localScale = Vector3.one;
-			transform.localPosition = hidePos;
-			transform.DOLocalMove(Vector3.zero, playTime).SetEase(Ease.OutBack);
-		}
-		UIBlackBGController.Instance.ShowBlackBG(UIBoxType.ActivityNoticeBox, 0f, 0.5f);
+		ShowDialog(UIBoxType.ActivityNoticeBox);
 	}
 
 	public override void Hide()
 	{
-		DOTween.Kill(transform, false);
-		transform.DOLocalMove(-hidePos, playTime).SetEase(Ease.InOutBack).OnComplete(HideCallBack);
-		UIController.Instance.Hide(UIBoxType.ActivityNoticeBox);
-		UIBlackBGController.Instance.HideBlackBG(UIBoxType.ActivityNoticeBox, 0f);
-		MonoSingletonBase<UIEventLayerController>.Instance.SetEventLayer(UIEventLayer.UI);
+		HideDialog(UIBoxType.ActivityNoticeBox);
 	}
 
 	public override void Back()
 	{
-		AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
-		Hide();
-	}
-
-	void HideCallBack()
-	{
-		gameObject.SetActive(false);
-	}
-
-	void CloseBtOnClick()
-	{
-		AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
-		Hide();
+		CloseBtOnClick();
 	}
 }

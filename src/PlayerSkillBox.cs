@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// A character's skills: one CommonSkillItem row for each shared skill and the character's own
@@ -11,9 +10,6 @@ public class PlayerSkillBox : UIBoxBase
 
 	public Transform SkillList;
 	public PlayerOwnSkill ownSkill;
-
-	float playTime = 0.4f;
-	Vector3 hidePos = new Vector3(0, 1000, 0);
 
 	/// <summary>
 	/// The shared skills, each with its own row.
@@ -46,46 +42,16 @@ public class PlayerSkillBox : UIBoxBase
 
 	public override void Show()
 	{
-		gameObject.SetActive(true);
-		DOTween.Kill(transform, false);
-		if (QualitySetting.IsHighQuality)
-		{
-			transform.localPosition = Vector3.zero;
-			transform.localScale = Vector3.zero;
-			transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutElastic);
-		}
-		else
-		{
-			transform.localScale = Vector3.one;
-			transform.localPosition = hidePos;
-			transform.DOLocalMove(Vector3.zero, playTime).SetEase(Ease.OutBack);
-		}
-		UIBlackBGController.Instance.ShowBlackBG(UIBoxType.PlayerSkillBox, 0f, 0.5f);
+		ShowDialog(UIBoxType.PlayerSkillBox);
 	}
 
 	public override void Hide()
 	{
-		DOTween.Kill(transform, false);
-		transform.DOLocalMove(-hidePos, playTime).SetEase(Ease.InOutBack).OnComplete(HideCallBack);
-		UIController.Instance.Hide(UIBoxType.PlayerSkillBox);
-		UIBlackBGController.Instance.HideBlackBG(UIBoxType.PlayerSkillBox, 0f);
-		MonoSingletonBase<UIEventLayerController>.Instance.SetEventLayer(UIEventLayer.UI);
+		HideDialog(UIBoxType.PlayerSkillBox);
 	}
 
 	public override void Back()
 	{
-		AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
-		Hide();
-	}
-
-	void HideCallBack()
-	{
-		gameObject.SetActive(false);
-	}
-
-	void CloseBtOnClick()
-	{
-		AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
-		Hide();
+		CloseBtOnClick();
 	}
 }
