@@ -11,7 +11,7 @@ using static SceneTools;
 public static class PlayGameScene
 {
 	/// <summary>
-	/// Pickups whose prefab carries a particle that plays once and ends.
+	/// The player's particles that play once and end; the others run as long as their state.
 	/// </summary>
 	private static readonly string[] OneShotParticles =
 	{
@@ -149,7 +149,6 @@ public static class PlayGameScene
 		manager.resumeBox = Box<GameResumeBox>(dialogs);
 		manager.resumeBox.NumberText.gameObject.SetActive(false);
 		manager.rebornBox = Box<RebornBox>(dialogs);
-		Button(manager.rebornBox.BuyBtn);
 		manager.roleRelayBox = Box<RoleRelayBox>(dialogs);
 		Rows<RoleItemData>(manager.roleRelayBox.RoleContainer, "RoleItem", 0, 6);
 		manager.scoreBox = ScoreBox(dialogs);
@@ -157,23 +156,20 @@ public static class PlayGameScene
 		RewardItems(manager.gameRewardBox.RewardContainer);
 		manager.modelBox = ModelBox(dialogs);
 		manager.oneKeyFullLevelBox = Box<GameOneKeyFullLevelBox>(dialogs);
-		Button(manager.oneKeyFullLevelBox.BuyBtn);
 		manager.gameShopBox = Box<GameShopBox>(dialogs);
 		manager.gameShopSureBox = Box<GameShopSureBox>(dialogs);
 		Counts(manager.gameShopSureBox.DoubleCoin, manager.gameShopSureBox.CoinCount, manager.gameShopSureBox.CoinGiftCount, manager.gameShopSureBox.JewelCount, manager.gameShopSureBox.JewelGiftCount);
-		Button(manager.gameShopSureBox.BuyBtn);
 		manager.moneyBox = Box<GameMoneyBox>(dialogs);
 		manager.giftBox = Box<GameGiftBox>(dialogs);
 		Rows<GiftItemData>(manager.giftBox.ItemContainer, "GiftItem", 0, 4);
-		Button(manager.giftBox.BuyBtn);
 		manager.gameHelpBox = Box<GameHelpBox>(dialogs);
 		manager.protectShieldBox = Box<ProtectShieldBox>(dialogs);
-		Button(manager.protectShieldBox.BuyBtn);
 		manager.quitGameBox = Box<QuitGameBox>(dialogs);
 		manager.unLockWuJinBox = Box<UnLockWuJinBox>(dialogs);
 		manager.gameWaitingBox = Box<GameWaitingBox>(dialogs);
 		manager.upgradeGuide = Box<UpgradeGuide>(dialogs);
 		manager.rebornGuide = Box<RebornGuide>(dialogs);
+		ButtonColliders(dialogs);
 		return hurtEffect;
 	}
 
@@ -186,14 +182,6 @@ public static class PlayGameScene
 		box.gameObject.SetActive(false);
 		Wire(box);
 		return box;
-	}
-
-	/// <summary>
-	/// A tk2d button: the boxes resize its collider to fit the layout.
-	/// </summary>
-	private static void Button(GameObject button)
-	{
-		button.AddComponent<BoxCollider>();
 	}
 
 	/// <summary>
