@@ -20,7 +20,10 @@ public class LoadingPage : MonoBehaviour
 
 	void Start()
 	{
-		ShowUIBox();
+		if (Application.loadedLevelName == "UIScene")
+		{
+			ShowUIBox();
+		}
 	}
 
 	public void LoadScene(string sceneName)

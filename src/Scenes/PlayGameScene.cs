@@ -27,12 +27,14 @@ public static class PlayGameScene
 		RenderSettings.ambientLight = new Color(49f, 49f, 49f, 255f) / 255f;
 		RenderSettings.fogColor = new Color(101f, 179f, 255f, 255f) / 255f;
 
-		// The menu makes the process's PlatformSetting once; a run started on its own makes it here.
-		if (PlatformSetting.Instance == null)
+		// The menu makes the process's platform setting and loading page once; a run started on
+		// its own makes them here.
+		if (UIController.FirstIn)
 		{
-			GameObject platform = new GameObject("PlatformSetting");
-			platform.AddComponent<PlatformSetting>();
-			platform.AddComponent<PublicSceneObject>();
+			UIController.FirstIn = false;
+			UIScene.RegisterPrefabs();
+			Object.Instantiate(Resources.Load("UIScene/PlatformSetting"));
+			Object.Instantiate(Resources.Load("UIScene/LoadingPage"));
 		}
 
 		Prefab<GameShopItem>("UIScene/GameShopItem", item => Counts(item.DoubleCoin, item.CoinCount, item.CoinGiftCount, item.JewelCount, item.JewelGiftCount));

@@ -277,7 +277,7 @@ public static class UIScene
 		return box;
 	}
 
-	private static void RegisterPrefabs()
+	public static void RegisterPrefabs()
 	{
 		Prefab("UIScene/PlatformSetting", () =>
 		{
