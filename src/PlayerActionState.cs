@@ -1,7 +1,7 @@
 public enum PlayerActionState
 {
 	Null,
-	None,
+	None = Null,
 	TurnLeft,
 	TurnRight
 }

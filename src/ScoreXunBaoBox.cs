@@ -3,8 +3,10 @@ using DG.Tweening;
 
 /// <summary>
 /// The level (treasure) mode's result panel inside ScoreBox. It shows the stars MissionState kept,
-/// credits the run's score, coins and fruits, records the level's stars and progress, and on the
-/// first pass of a level offers four treasure boxes whose kind follows the stars.
+/// credits the run's score, coins and fruits, records the level's stars and progress, opens the
+/// endless mode with the first level passed (UnLockWuJinBox), and on the first pass of a level
+/// offers four treasure boxes whose kind follows the stars (GameRewardBox lists them). The save is
+/// written when the scene is left, as after an endless run.
 /// </summary>
 public class ScoreXunBaoBox : MonoBehaviour {
 	public Transform ScoreXunBaoTran;
@@ -35,7 +37,6 @@ public class ScoreXunBaoBox : MonoBehaviour {
 		SetCoinData();
 		SetLevelData();
 		SetRewardData();
-		SingletonBase<PlayerData>.Instance.SaveData();
 		playerSkillBox.Init();
 	}
 
@@ -75,7 +76,7 @@ public class ScoreXunBaoBox : MonoBehaviour {
 	/// <summary>
 	/// One star or more passes the level. A better result raises the level's stars and the star
 	/// total by the difference; levels are passed in order, so a new level is the next entry of the
-	/// star list.
+	/// star list. The first level passed opens the endless mode.
 	/// </summary>
 	void SetLevelData(){
 		for(int i = 1; i <= 3; i++){
@@ -95,6 +96,15 @@ public class ScoreXunBaoBox : MonoBehaviour {
 		if(level > SingletonBase<PlayerData>.Instance.GetCurrentChallengeLevel()){
 			SingletonBase<PlayerData>.Instance.SetCurrentChallengeLevel(level);
 		}
+		// Shown once the panel has slid in, as ScoreBox sets the back key's box after this Init.
+		if(!SingletonBase<PlayerData>.Instance.GetIsUnlockWuJinState()){
+			SingletonBase<PlayerData>.Instance.SetIsUnlockWuJinState(true);
+			Invoke("ShowUnLockWuJinBox", playTime);
+		}
+	}
+
+	void ShowUnLockWuJinBox(){
+		UnLockWuJinBox.Instance.Show();
 	}
 
 	/// <summary>
@@ -144,7 +154,6 @@ public class ScoreXunBaoBox : MonoBehaviour {
 			rewardItemArr[i].ShowRewardParticle();
 		}
 		SingletonBase<PlayerData>.Instance.SetRewardGiftGetedLevel(level);
-		SingletonBase<PlayerData>.Instance.SaveData();
 		Invoke("ShowRewardBox", 1.0f);
 	}
 

@@ -452,6 +452,12 @@ public static class PlayGameScene
 		controller.reduceHideItem.SetActive(false);
 
 		controller.newPlayerGuideCheck = Child(player.transform, "NewPlayerGuideCheck");
+
+		// Items start their animations 60 ahead: a car coming at 25 meets the runner a second later.
+		GameObject itemAnimationCheck = Child(player.transform, "ItemAnimationCheck");
+		itemAnimationCheck.transform.localPosition = new Vector3(0, 0, 60);
+		itemAnimationCheck.AddComponent<ItemAnimationCheck>();
+		Trigger(itemAnimationCheck, new Vector3(8, 6, 1), new Vector3(0, 3, 0));
 	}
 
 	/// <summary>
@@ -685,11 +691,13 @@ public static class PlayGameScene
 	}
 
 	/// <summary>
-	/// The gate into or out of the effect scene: a halo until it is passed, then a burst.
+	/// The gate into or out of the effect scene: a halo until it is passed, then a burst. The magnet
+	/// leaves it standing.
 	/// </summary>
 	private static void Gate(QuickChang gate, QuickChang.ChangeType changeType)
 	{
 		gate.curChangType = changeType;
+		gate.isCanBeAbsorb = false;
 		gate.particleBombTran.gameObject.SetActive(false);
 	}
 

@@ -1,0 +1,162 @@
+using UnityEngine;
+using Xunit;
+
+public class RunEndTests
+{
+	private static int Coin { get { return PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin); } }
+	private static int Jewel { get { return PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel); } }
+
+	/// <summary>
+	/// A run of level 1 on a fresh save, past the new player's run and the upgrade guide.
+	/// </summary>
+	private static void StartRun()
+	{
+		GameRun.Start("PlayGameScene");
+		PlayerData.Instance.SetNewPlayerToFalse();
+		PlayerData.Instance.SetShowUpgradeGuide(false);
+	}
+
+	private static bool Shown(string box)
+	{
+		return GameObject.Find(box) != null;
+	}
+
+	/// <summary>
+	/// A hit that takes all the power; the box comes up two seconds after the fall.
+	/// </summary>
+	private static void Die()
+	{
+		GameData.Instance.ReducePlayerPower(GameData.Instance.PlayerPower);
+		EngineLoop.Run(2.5f);
+		Assert.True(GameData.Instance.IsDead);
+		Assert.True(Shown("RebornBox"));
+	}
+
+	private static void AssertRunsOn()
+	{
+		Assert.False(GameData.Instance.IsDead);
+		Assert.False(GameData.Instance.IsPause);
+		float distance = GameData.Instance.RunDistance;
+		EngineLoop.Run(0.5f);
+		Assert.True(GameData.Instance.RunDistance > distance);
+	}
+
+	[Fact]
+	public void AFallIsRebornFreeWithTheGuideTheFirstTimeThenOnlyOncePaid()
+	{
+		StartRun();
+
+		Die();
+		Assert.True(Shown("RebornGuide"));
+		GameRun.Tap("RebornGuide", "RebornOnClick");
+		Assert.False(Shown("RebornBox"));
+		Assert.False(PlayerData.Instance.GetShowRebornGuide());
+		AssertRunsOn();
+
+		Die();
+		Assert.False(Shown("RebornGuide"));
+		GameRun.Tap("RebornBox", "RebornOnClick");
+		Assert.Equal("Pay 13", PayBuild.PayBuildPayManage.LastRequest);
+		Assert.True(GameData.Instance.IsDead);
+		Assert.True(Shown("RebornBox"));
+		try
+		{
+			PayBuild.PayBuildPayManage.TestAnswer = "Success";
+			GameRun.Tap("RebornBox", "RebornOnClick");
+		}
+		finally
+		{
+			PayBuild.PayBuildPayManage.TestAnswer = PayBuild.PayBuildPayManage.NotPaid;
+		}
+		AssertRunsOn();
+	}
+
+	[Fact]
+	public void TheBackKeyPausesTheRunAndResumeGoesOnAfterTheCountdown()
+	{
+		StartRun();
+
+		Input.SimulateKeyDown(KeyCode.Escape);
+		EngineLoop.Frame();
+		Assert.True(Shown("PauseBox"));
+		Assert.True(GameData.Instance.IsPause);
+		float distance = GameData.Instance.RunDistance;
+		EngineLoop.Run(1);
+		Assert.Equal(distance, GameData.Instance.RunDistance);
+
+		// The countdown runs some 2.6 seconds from the tap, which itself takes a second.
+		GameRun.Tap("PauseBox", "ResumeBtnOnClick");
+		EngineLoop.Run(1.3f);
+		Assert.True(Shown("GameResumeBox/NumberText"));
+		Assert.Equal(distance, GameData.Instance.RunDistance);
+		EngineLoop.Run(0.8f);
+		Assert.False(Shown("GameResumeBox/NumberText"));
+		AssertRunsOn();
+	}
+
+	/// <summary>
+	/// The third star of level 1's coin goal wins it: the result credits the coins, saves the stars
+	/// and the level reached, opens the endless mode and, on this first pass, four boxes of the
+	/// three-star row; the level map then shows the new star total.
+	/// </summary>
+	[Fact]
+	public void AWonLevelSavesItsStarsAndRewardsAndTheMapShowsTheNewTotal()
+	{
+		StartRun();
+		PlayerController.Instance.StartInvincible(30);
+
+		GameData.Instance.CollectCoin += 150;
+		Assert.Equal(3, MissionState.Instance.MissionAlreadyGet);
+		// The win comes 1.5 seconds after the star, the result 3.5 seconds later, counting up for 1.
+		EngineLoop.Run(6.5f);
+		Assert.True(GameData.Instance.isWin);
+		Assert.True(Shown("ScoreBox/ScoreXunBaoBox"));
+		Assert.Equal(Coin.ToString(), GameRun.Find<EasyFontTextMesh>("ScoreXunBaoBox/coinText").text);
+		Assert.True(Coin >= 150);
+		Assert.Equal(3, PlayerData.Instance.GetLevelStarState(1));
+		Assert.Equal(3, PlayerData.Instance.GetLevelStarCount());
+		Assert.Equal(1, PlayerData.Instance.GetCurrentChallengeLevel());
+		Assert.True(PlayerData.Instance.GetIsUnlockWuJinState());
+		Assert.True(Shown("UnLockWuJinBox"));
+
+		int coin = Coin;
+		GameRun.Tap("ScoreXunBaoBox", "OpenRewardBtnOnClick");
+		Assert.Equal(coin + 800, Coin);
+		Assert.Equal(5, Jewel);
+		Assert.True(PlayerData.Instance.CheckInRewardGiftGetedLevel(1));
+		EngineLoop.Run(0.1f);
+		Assert.True(Shown("GameRewardBox"));
+		GameRun.Tap("GameRewardBox", "SureBtnOnClick");
+
+		GameRun.Tap("ScoreXunBaoBox", "CloseOnClick");
+		Assert.Equal("UIScene", Application.loadedLevelName);
+		Assert.Equal("3/20", GameRun.Find<EasyFontTextMesh>("DuplicateBox/starCountText").text);
+		PlayerData.Instance.Refresh();
+		Assert.Equal(3, PlayerData.Instance.GetLevelStarCount());
+		Assert.Equal(coin + 800, Coin);
+	}
+
+	/// <summary>
+	/// Level 5's goal is to hit few obstacles: its stars start earned and go as the hits pass the
+	/// thresholds; coins, another goal's counter, leave them, and the level is not won.
+	/// </summary>
+	[Fact]
+	public void OnlyTheLevelsOwnGoalMovesItsStars()
+	{
+		string folder = GameRun.Start("PlayGameScene");
+		PlayerData.Instance.SetSelectedLevel(5);
+		PlayerData.Instance.SaveData();
+		GameRun.Start("PlayGameScene", folder);
+		PlayerController.Instance.StartInvincible(30);
+		Assert.Equal(3, MissionState.Instance.MissionAlreadyGet);
+
+		GameData.Instance.CollectCoin += 500;
+		Assert.Equal(3, MissionState.Instance.MissionAlreadyGet);
+		GameData.Instance.ColliderCountCount += 2;
+		Assert.Equal(2, MissionState.Instance.MissionAlreadyGet);
+		GameData.Instance.ColliderCountCount += 2;
+		Assert.Equal(1, MissionState.Instance.MissionAlreadyGet);
+		EngineLoop.Run(2);
+		Assert.False(GameData.Instance.isWin);
+	}
+}
