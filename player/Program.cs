@@ -87,8 +87,10 @@ public static class Program
 		{
 			case "left": move = new Vector3(-200, 0, 0); break;
 			case "right": move = new Vector3(200, 0, 0); break;
-			case "up": move = new Vector3(0, 200, 0); break;
-			case "down": move = new Vector3(0, -200, 0); break;
+			// A finger's swipe up or down drifts a little sideways; NewPlayerGuide reads an exactly
+			// upright one as left.
+			case "up": move = new Vector3(20, 200, 0); break;
+			case "down": move = new Vector3(20, -200, 0); break;
 			default:
 				Console.WriteLine("Swipe left, right, up or down.");
 				return;

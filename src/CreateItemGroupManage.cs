@@ -17,6 +17,11 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
 	private const int FirstItemGroupId = 1;
 
 	/// <summary>
+	/// A new player's run opens with the group of the new player's guide steps instead.
+	/// </summary>
+	private const int NewPlayerItemGroupId = 12;
+
+	/// <summary>
 	/// The first group starts where the four opening road pieces end (they reach z = 2L).
 	/// </summary>
 	private static Vector3 BeginItemGroupPos = new Vector3(0f, 0f, 2f * RoadConst.RoadEachLength);
@@ -66,7 +71,7 @@ public class CreateItemGroupManage : MonoSingletonBase<CreateItemGroupManage>
 
 	public int GetFirstItemGroupId()
 	{
-		return FirstItemGroupId;
+		return PlayerData.Instance.GetNewPlayerState() ? NewPlayerItemGroupId : FirstItemGroupId;
 	}
 
 	/// <summary>

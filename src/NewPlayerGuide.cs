@@ -204,6 +204,9 @@ public class NewPlayerGuide : MonoBehaviour {
 	bool activeInput;
 	
 	void KeyInput() {
+		// The guide's full-screen button: a press and a release while a swipe is asked for.
+		if (activeInput && Input.GetMouseButtonDown(0)) SlideOnDown();
+		if (activeInput && Input.GetMouseButtonUp(0)) SlideOnUp();
 	}
 	
 	void SetPlayerInput(PlayerController.DirectionInput userInput){

@@ -12,10 +12,11 @@ public static class GameRun
 {
 	public static string Start(string scene = "UIScene", string saveFolder = null)
 	{
+		// The last scene's objects save as they close, so they go before the folder changes.
+		EngineLoop.Reset();
 		saveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(saveFolder);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", saveFolder);
-		EngineLoop.Reset();
 		Debug.Quiet = true;
 		UIController.FirstIn = true;
 		PlayerData.Instance.Refresh();

@@ -452,6 +452,7 @@ public static class PlayGameScene
 		controller.reduceHideItem.SetActive(false);
 
 		controller.newPlayerGuideCheck = Child(player.transform, "NewPlayerGuideCheck");
+		Trigger(controller.newPlayerGuideCheck, new Vector3(1, 2, 1), new Vector3(0, 1, 0));
 
 		// Items start their animations 60 ahead: a car coming at 25 meets the runner a second later.
 		GameObject itemAnimationCheck = Child(player.transform, "ItemAnimationCheck");
@@ -625,6 +626,8 @@ public static class PlayGameScene
 		Vector3 pickupCenter = new Vector3(0, 0.5f, 0);
 		pool.AddPrefab(Item<Coin>("Coin", ItemType.Coin, pickup, pickupCenter));
 		pool.AddPrefab(Item<NewAddPowerItem>("RedBottle", ItemType.RedBottle, pickup, pickupCenter));
+		// On a level with a LevelGift this bottle offers the level's help (GameHelpBox) instead.
+		pool.AddPrefab(Item<NewAddPowerItem>("KouFeiRedBottle", ItemType.RedBottle, pickup, pickupCenter, bottle => bottle.isKouFei = true));
 		pool.AddPrefab(Item<Magnet>("Magnet", ItemType.Magnet, pickup, pickupCenter));
 		pool.AddPrefab(Item<MultipleCoin>("MultipleCoin", ItemType.MultipleCoin, pickup, pickupCenter));
 		pool.AddPrefab(Item<ProtectShield>("ProtectShield", ItemType.ProtectShield, pickup, pickupCenter));
@@ -638,6 +641,17 @@ public static class PlayGameScene
 		pool.AddPrefab(Item<PreWinItem>("PreWinItem", ItemType.Score, pickup, pickupCenter));
 		pool.AddPrefab(Item<QuickChang>("QuickChangEnter", ItemType.Null, new Vector3(6, 4, 1), new Vector3(0, 2, 0), item => Gate(item, QuickChang.ChangeType.Enter)));
 		pool.AddPrefab(Item<QuickChang>("QuickChangLeave", ItemType.Null, new Vector3(6, 4, 1), new Vector3(0, 2, 0), item => Gate(item, QuickChang.ChangeType.Leave)));
+
+		// The new player's guide steps (GuideLeft, GuideRight, GuideJump, GuideRoll): untagged boxes
+		// across the road that only the runner's new-player check sets off.
+		foreach (GuideType guideType in System.Enum.GetValues(typeof(GuideType)))
+		{
+			pool.AddPrefab(Asset("Guide" + guideType, step =>
+			{
+				Trigger(step, new Vector3(8, 6, 1), new Vector3(0, 3, 0));
+				step.AddComponent<NewPlayerGuideItem>().guideType = guideType;
+			}));
+		}
 
 		// Jumped over: the top stays below the rolled-up runner's 0.8; rolled under: it starts above.
 		Vector3 low = new Vector3(1.6f, 0.8f, 1);

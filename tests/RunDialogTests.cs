@@ -1,0 +1,162 @@
+using PathologicalGames;
+using UnityEngine;
+using Xunit;
+
+public class RunDialogTests
+{
+	private static int Coin { get { return PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin); } }
+	private static int Jewel { get { return PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel); } }
+
+	/// <summary>
+	/// A run on a fresh save. The last test's run ends first: its objects save the player's data
+	/// as they go, and once Start has pointed the save at the new folder they would save it there.
+	/// </summary>
+	private static string StartFresh()
+	{
+		EngineLoop.Reset();
+		return GameRun.Start("PlayGameScene");
+	}
+
+	/// <summary>
+	/// A run of the level on a save past the new player's run.
+	/// </summary>
+	private static void StartRun(int level)
+	{
+		string folder = StartFresh();
+		PlayerData.Instance.SetNewPlayerToFalse();
+		PlayerData.Instance.SetSelectedLevel(level);
+		PlayerData.Instance.SaveData();
+		GameRun.Start("PlayGameScene", folder);
+	}
+
+	private static bool Shown(string box)
+	{
+		return GameObject.Find(box) != null;
+	}
+
+	/// <summary>
+	/// A finger down, moved and up, as the host's swipe.
+	/// </summary>
+	private static void Swipe(float x, float y)
+	{
+		Vector3 from = new Vector3(480, 320, 0);
+		Input.SimulateMouse(from, true, false);
+		EngineLoop.Frame();
+		Input.SimulateMouse(from + new Vector3(x, y, 0), false, true);
+		EngineLoop.Frame();
+	}
+
+	/// <summary>
+	/// Level 4's gift is the run help: a charged bottle offers it instead of power. Its paid side
+	/// waits on billing, which does not pay; its free side speeds the runner up.
+	/// </summary>
+	[Fact]
+	public void OnALevelWithAGiftAChargedBottleOffersTheHelpWhoseFreeSideSpeedsTheRunnerUp()
+	{
+		StartRun(4);
+		Transform bottle = PoolManager.Pools["ItemPool"].Spawn("KouFeiRedBottle");
+		bottle.position = PlayerController.Instance.transform.position + new Vector3(0, 0, 5);
+		EngineLoop.Run(0.5f);
+		Assert.True(GameData.Instance.IsPause);
+		Assert.Equal(GameHelpBoxData.Instance.GetTitle(1), GameRun.Find<EasyFontTextMesh>("GameHelpBox/TitleText").text);
+
+		GameRun.Tap("GameHelpBox", "RightBtnOnClick");
+		GameRun.Tap("GameHelpBox", "SureBtnOnClick");
+		Assert.True(GameData.Instance.IsPause);
+		Assert.True(PlayerData.Instance.GetLevelGiftState(4));
+
+		GameRun.Tap("GameHelpBox", "LeftBtnOnClick");
+		GameRun.Tap("GameHelpBox", "SureBtnOnClick");
+		Assert.False(GameData.Instance.IsPause);
+		Assert.Equal(GameData.Instance.origRunSpeed + GameHelpBoxData.Instance.GetTargetCount(1), GameData.Instance.runSpeed);
+		Assert.True(GameData.Instance.isInvincible);
+	}
+
+	/// <summary>
+	/// With none owned, a power-up costs what BuySkillData asks; with too few jewels the jewel gift
+	/// opens instead and nothing starts.
+	/// </summary>
+	[Fact]
+	public void APowerUpNotOwnedIsPaidInJewelsAndWithTooFewTheJewelGiftOpens()
+	{
+		StartRun(1);
+		PlayerData.Instance.SetItemNum(PlayerData.ItemType.Jewel, 15);
+
+		GameRun.Tap("PlayerUI", "UseFullPowerOnClick");
+		Assert.Equal(5, Jewel);
+		Assert.True(GameData.Instance.isFullPower);
+
+		GameRun.Tap("PlayerUI", "UseInvincibleOnClick");
+		Assert.Equal(5, Jewel);
+		Assert.False(GameData.Instance.isInvincible);
+		Assert.Equal(GiftData.Instance.GetName((int)GiftType.JewelGift), GameRun.Find<EasyFontTextMesh>("GameGiftBox/TitleText").text);
+		Assert.True(GameData.Instance.IsPause);
+	}
+
+	/// <summary>
+	/// A new player's run opens with the guide's group: each step pauses the run until its swipe,
+	/// a wrong swipe is ignored, and the last step's swipe ends the guide, which the save keeps.
+	/// </summary>
+	[Fact]
+	public void TheNewPlayersGuideTakesOnlyTheSwipeItAsksForAndEndsAfterTheLast()
+	{
+		StartFresh();
+		PlayerController player = PlayerController.Instance;
+		NewPlayerGuide guide = NewPlayerGuide.Instance;
+		EngineLoop.Run(5);
+		Assert.True(guide.GuideObj.activeSelf);
+		Assert.True(GameData.Instance.IsPause);
+
+		Swipe(-200, 0);
+		Assert.True(GameData.Instance.IsPause);
+		Assert.Equal(RoadPosition.MainMiddle, player.CurRunRoadPosition);
+		Swipe(200, 0);
+		Assert.False(guide.GuideObj.activeSelf);
+		Assert.Equal(RoadPosition.MainRight, player.CurRunRoadPosition);
+
+		// Each step pauses the run until its swipe, so a longer wait ends at the next step.
+		EngineLoop.Run(2);
+		Swipe(20, -200);
+		Assert.Equal(PlayerState.Roll, GameData.Instance.CurPlayerState);
+		EngineLoop.Run(2);
+		Swipe(20, 200);
+		Assert.Equal(PlayerState.Jump, GameData.Instance.CurPlayerState);
+		EngineLoop.Run(2);
+		Assert.False(player.isCanTouch);
+		Swipe(-200, 0);
+		Assert.Equal(RoadPosition.MainMiddle, player.CurRunRoadPosition);
+		Assert.Equal(0, GameData.Instance.ColliderCountCount);
+
+		EngineLoop.Run(1.1f);
+		Assert.True(player.isCanTouch);
+		Assert.False(player.newPlayerGuideCheck.activeSelf);
+		Application.LoadLevel("UIScene");
+		PlayerData.Instance.Refresh();
+		Assert.False(PlayerData.Instance.GetNewPlayerState());
+	}
+
+	/// <summary>
+	/// The pause box's upgrade opens the in-run character screen with the money box; an upgrade is
+	/// paid in coins there, and with too few the coin gift opens instead.
+	/// </summary>
+	[Fact]
+	public void TheInRunUpgradeIsPaidInCoinsAndWithTooFewTheCoinGiftOpens()
+	{
+		StartRun(1);
+		int price = ModelData.Instance.GetUpgradeCount(102);
+		PlayerData.Instance.SetItemNum(PlayerData.ItemType.Coin, price + 100);
+
+		GameRun.Tap("PlayerUI", "PauseOnClick");
+		GameRun.Tap("PauseBox", "UpgradeOnClick");
+		GameRun.Tap("GameUpgradePart", "UpgradeOnClick");
+		Assert.Equal(100, Coin);
+		Assert.Equal(102, PlayerData.Instance.GetSelectedModel());
+		Assert.Equal("LV.2/5", GameRun.Find<EasyFontTextMesh>("GameUpgradePart/levelText").text);
+		Assert.Equal("100", GameRun.Find<EasyFontTextMesh>("GameMoneyBox/CoinCountText").text);
+
+		GameRun.Tap("GameUpgradePart", "UpgradeOnClick");
+		Assert.Equal(100, Coin);
+		Assert.True(Shown("GameGiftBox"));
+		Assert.Equal(GiftData.Instance.GetName((int)GiftType.CoinGift), GameRun.Find<EasyFontTextMesh>("GameGiftBox/TitleText").text);
+	}
+}
