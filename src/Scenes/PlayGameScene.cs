@@ -187,21 +187,6 @@ public static class PlayGameScene
 	}
 
 	/// <summary>
-	/// The shop's layouts of what is bought and what comes with it.
-	/// </summary>
-	private static void Counts(GameObject doubleCoin, params GameObject[] layouts)
-	{
-		doubleCoin.AddComponent<EasyFontTextMesh>();
-		foreach (GameObject layout in layouts)
-		{
-			Child(layout.transform, "BuyCountText").AddComponent<EasyFontTextMesh>();
-			Child(layout.transform, "BuyIconSprite").AddComponent<tk2dSprite>();
-			Child(layout.transform, "GiftCountText").AddComponent<EasyFontTextMesh>();
-			Child(layout.transform, "GiftIconSprite").AddComponent<tk2dSprite>();
-		}
-	}
-
-	/// <summary>
 	/// The run's HUD: power-up buttons on the right (the endless mode's two on the bottom bar), the
 	/// player's power and skill bars with the coin and score counts on the left, the level's goal
 	/// below, the pause button, the skill notices, the power-up countdowns and the distance banner.

@@ -70,6 +70,21 @@ public static class SceneTools
 	}
 
 	/// <summary>
+	/// The shop's layouts of what is bought and what comes with it.
+	/// </summary>
+	public static void Counts(GameObject doubleCoin, params GameObject[] layouts)
+	{
+		doubleCoin.AddComponent<EasyFontTextMesh>();
+		foreach (GameObject layout in layouts)
+		{
+			Child(layout.transform, "BuyCountText").AddComponent<EasyFontTextMesh>();
+			Child(layout.transform, "BuyIconSprite").AddComponent<tk2dSprite>();
+			Child(layout.transform, "GiftCountText").AddComponent<EasyFontTextMesh>();
+			Child(layout.transform, "GiftIconSprite").AddComponent<tk2dSprite>();
+		}
+	}
+
+	/// <summary>
 	/// The buy buttons' colliders, which the pay boxes resize.
 	/// </summary>
 	public static void ButtonColliders(Transform root)

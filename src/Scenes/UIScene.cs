@@ -98,21 +98,6 @@ public static class UIScene
 	}
 
 	/// <summary>
-	/// The shop's layouts of what is bought and what comes with it.
-	/// </summary>
-	private static void Counts(GameObject doubleCoin, params GameObject[] layouts)
-	{
-		doubleCoin.AddComponent<EasyFontTextMesh>();
-		foreach (GameObject layout in layouts)
-		{
-			Child(layout.transform, "BuyCountText").AddComponent<EasyFontTextMesh>();
-			Child(layout.transform, "BuyIconSprite").AddComponent<tk2dSprite>();
-			Child(layout.transform, "GiftCountText").AddComponent<EasyFontTextMesh>();
-			Child(layout.transform, "GiftIconSprite").AddComponent<tk2dSprite>();
-		}
-	}
-
-	/// <summary>
 	/// Wired parts go inside the content that is switched on and off with them.
 	/// </summary>
 	private static void Inside(GameObject content, params Component[] parts)
