@@ -52,16 +52,15 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
 	public void CreatRandomMeiRiAchieve()
 	{
 		List<int> pool = GetIdsOfCheckType(AchievementCheckType.Meiri);
-		int count = Mathf.Min(MeiRiCount, pool.Count);
-		int[] ids = new int[count];
-		for (int i = 0; i < count; i++)
+		int[] ids = new int[MeiRiCount];
+		for (int i = 0; i < MeiRiCount; i++)
 		{
 			int index = Random.Range(0, pool.Count);
 			ids[i] = pool[index];
 			pool.RemoveAt(index);
 		}
 		PlayerData.Instance.SetMeiRiAchievementIds(ids);
-		PlayerData.Instance.SetMeiRiState(new float[count]);
+		PlayerData.Instance.SetMeiRiState(new float[MeiRiCount]);
 		PlayerData.Instance.SetMeiRiAlreadyGet(null);
 		PlayerData.Instance.SetMeiRiAllFinishAwardState(0);
 		PlayerData.Instance.SetMeiRiAllFinishAwardAlreadyGet(0);
@@ -120,7 +119,7 @@ public class AchievementCheckManage : MonoSingletonBase<AchievementCheckManage>
 	/// </summary>
 	public static void AchievementChange(int alreadyGetCount)
 	{
-		if (ModelBox.Instance != null && AchievementBox.Instance != null)
+		if (ModelBox.Instance != null)
 		{
 			ModelBox.Instance.ShowTotalAchieveCount();
 		}

@@ -13,10 +13,7 @@ public class Chomper : ObstacleBase
 	/// </summary>
 	public void LeftHurt()
 	{
-		if (anim != null)
-		{
-			anim.Play("LeftHurt");
-		}
+		anim.Play("LeftHurt");
 	}
 
 	/// <summary>
@@ -24,18 +21,12 @@ public class Chomper : ObstacleBase
 	/// </summary>
 	public void RightHurt()
 	{
-		if (anim != null)
-		{
-			anim.Play("RightHurt");
-		}
+		anim.Play("RightHurt");
 	}
 
 	public override void Reset()
 	{
-		if (anim != null)
-		{
-			anim.Stop();
-		}
+		anim.Stop();
 		base.Reset();
 	}
 }

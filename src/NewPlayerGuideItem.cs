@@ -5,8 +5,7 @@ using UnityEngine;
 /// check (PlayerController.newPlayerGuideCheck, switched on only while the player is new) reaching
 /// it has NewPlayerGuide pause the run and ask for guideType's swipe. From the first step on, the
 /// runner takes no other swipe and the back key is off, until the swipe asked for by the step
-/// marked dataIsLast ends the guide; a player no longer new meets no step. Not tagged Item: the
-/// runner itself passes it by.
+/// marked dataIsLast ends the guide. Not tagged Item: the runner itself passes it by.
 /// </summary>
 public class NewPlayerGuideItem : ItemBase
 {
@@ -19,7 +18,7 @@ public class NewPlayerGuideItem : ItemBase
 
 	void OnTriggerEnter(Collider col)
 	{
-		if (col.gameObject != PlayerController.Instance.newPlayerGuideCheck || !PlayerData.Instance.GetNewPlayerState())
+		if (col.gameObject != PlayerController.Instance.newPlayerGuideCheck)
 		{
 			return;
 		}

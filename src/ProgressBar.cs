@@ -9,11 +9,10 @@ public class ProgressBar : MonoBehaviour
 	public float BarFrontLength = 170;
 
 	/// <summary>
-	/// progress is a fraction of the whole bar. It is clamped to 0..1, so an overfull value (a
-	/// conversion with more material than needed) shows a full bar. The height is kept.
+	/// progress is a fraction of the whole bar; the height is kept.
 	/// </summary>
 	public void SetProgress(float progress)
 	{
-		BarFront.dimensions = new Vector2(BarFrontLength * Mathf.Clamp01(progress), BarFront.dimensions.y);
+		BarFront.dimensions = new Vector2(BarFrontLength * progress, BarFront.dimensions.y);
 	}
 }

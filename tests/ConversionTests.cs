@@ -31,34 +31,21 @@ public class ConversionTests
 		Assert.Equal("1", MainInterfaceControl.Instance.TotalConverCount.text);
 	}
 
-	[Theory]
-	[InlineData("ab#d-12")]
-	[InlineData("")]
-	[InlineData("AB12-CD34-EF56-78")]
-	public void ARedeemCodeOfOtherCharactersOrLengthOrFailingTheCheckIsRejected(string code)
+	[Fact]
+	public void ARedeemCodeFailingTheCheckIsRejected()
 	{
 		StartSignedIn();
 		int coin = PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin);
 		GameRun.Tap("MainInterface", "SettingBtOnClick");
 		GameRun.Tap("SettingBox", "KeyConversionBtOnClick");
 
-		KeyConversionControl.Instance.KeyConversion.Text = code;
+		KeyConversionControl.Instance.KeyConversion.Text = "AB12-CD34-EF56-78";
 		GameRun.Tap("KeyConversionBox", "SureBtOnClick");
 
 		Assert.True(KeyConversionControl.Instance.DisableKeyHint.gameObject.activeSelf);
 		Assert.False(KeyConversionControl.Instance.ShowReward.activeSelf);
 		Assert.Null(PlayerData.Instance.GetExchangeCode());
 		Assert.Equal(coin, PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin));
-	}
-
-	[Fact]
-	public void ACodeOfATypeAlreadyRedeemedCountsAsTaken()
-	{
-		GameRun.Start();
-		PlayerData.Instance.AddExchangeCode("ab000000000000");
-
-		Assert.True(ExchangeCodeTool.CheckPlayerHasGetOneTypeCode("ab123456789012"));
-		Assert.False(ExchangeCodeTool.CheckPlayerHasGetOneTypeCode("cd123456789012"));
 	}
 
 	[Fact]

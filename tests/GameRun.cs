@@ -10,7 +10,10 @@ using Xunit;
 /// </summary>
 public static class GameRun
 {
-	public static string Start(string scene = "UIScene", string saveFolder = null)
+	/// <summary>
+	/// Prepare changes the save before the scene is built, as an earlier visit would have.
+	/// </summary>
+	public static string Start(string scene = "UIScene", string saveFolder = null, Action prepare = null)
 	{
 		// The last scene's objects save as they close, so they go before the folder changes.
 		EngineLoop.Reset();
@@ -20,10 +23,26 @@ public static class GameRun
 		Debug.Quiet = true;
 		UIController.FirstIn = true;
 		PlayerData.Instance.Refresh();
+		if (prepare != null)
+		{
+			prepare();
+		}
 		GameScenes.Register();
 		Application.LoadLevel(scene);
 		EngineLoop.Run(2);
 		return saveFolder;
+	}
+
+	/// <summary>
+	/// A run of the level on a fresh save past the new player's run.
+	/// </summary>
+	public static void StartRun(int level = 1)
+	{
+		Start("PlayGameScene", null, () =>
+		{
+			PlayerData.Instance.SetNewPlayerToFalse();
+			PlayerData.Instance.SetSelectedLevel(level);
+		});
 	}
 
 	public static void Tap(string objectName, string method)

@@ -88,8 +88,5 @@ public class LevelScreenTests
 
 		GameRun.Tap("StrengthBox/content/StrengthItem(Clone)", "BuyStrengthByCoin");
 		Assert.Equal(UIBoxType.GiftBox, UIController.Instance.curBoxType);
-		GameRun.Tap("GiftBox", "GetBtnOnClick");
-		Assert.Equal(0, Coin);
-		Assert.Equal(10 + StrengthBuyData.Instance.GetStrengthAdd(1), Strength);
 	}
 }

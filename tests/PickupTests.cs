@@ -14,7 +14,7 @@ public class PickupTests
 	[Fact]
 	public void PickupsCountCoinsAtTheCoinMultipleAndTheMagnetDrawsInTheSideLanes()
 	{
-		StartRun();
+		GameRun.StartRun();
 		GameData data = GameData.Instance;
 
 		RunTo(GroupStart + 34);
@@ -32,7 +32,7 @@ public class PickupTests
 	[Fact]
 	public void AShieldTakesTheHitAndWithoutItAHitTakingTheLastPowerKills()
 	{
-		StartRun();
+		GameRun.StartRun();
 		GameData data = GameData.Instance;
 
 		RunTo(GroupStart + 62);
@@ -60,7 +60,7 @@ public class PickupTests
 	[Fact]
 	public void RunningUsesPowerUntilTheRunnerDiesTired()
 	{
-		StartRun();
+		GameRun.StartRun();
 		GameData data = GameData.Instance;
 		data.SetPlayerPower(3);
 
@@ -72,17 +72,6 @@ public class PickupTests
 		Assert.Equal(0, data.ColliderCountCount);
 		EngineLoop.Run(2);
 		Assert.True(RebornBox.Instance.gameObject.activeSelf);
-	}
-
-	/// <summary>
-	/// A run of level 1 on a save past the new player's run, so no guide stops it.
-	/// </summary>
-	private static void StartRun()
-	{
-		string folder = GameRun.Start("PlayGameScene");
-		PlayerData.Instance.SetNewPlayerToFalse();
-		PlayerData.Instance.SaveData();
-		GameRun.Start("PlayGameScene", folder);
 	}
 
 	private static void RunTo(float z)

@@ -7,28 +7,6 @@ public class RunDialogTests
 	private static int Coin { get { return PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin); } }
 	private static int Jewel { get { return PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel); } }
 
-	/// <summary>
-	/// A run on a fresh save. The last test's run ends first: its objects save the player's data
-	/// as they go, and once Start has pointed the save at the new folder they would save it there.
-	/// </summary>
-	private static string StartFresh()
-	{
-		EngineLoop.Reset();
-		return GameRun.Start("PlayGameScene");
-	}
-
-	/// <summary>
-	/// A run of the level on a save past the new player's run.
-	/// </summary>
-	private static void StartRun(int level)
-	{
-		string folder = StartFresh();
-		PlayerData.Instance.SetNewPlayerToFalse();
-		PlayerData.Instance.SetSelectedLevel(level);
-		PlayerData.Instance.SaveData();
-		GameRun.Start("PlayGameScene", folder);
-	}
-
 	private static bool Shown(string box)
 	{
 		return GameObject.Find(box) != null;
@@ -53,7 +31,7 @@ public class RunDialogTests
 	[Fact]
 	public void OnALevelWithAGiftAChargedBottleOffersTheHelpWhoseFreeSideSpeedsTheRunnerUp()
 	{
-		StartRun(4);
+		GameRun.StartRun(4);
 		Transform bottle = PoolManager.Pools["ItemPool"].Spawn("KouFeiRedBottle");
 		bottle.position = PlayerController.Instance.transform.position + new Vector3(0, 0, 5);
 		EngineLoop.Run(0.5f);
@@ -79,7 +57,7 @@ public class RunDialogTests
 	[Fact]
 	public void APowerUpNotOwnedIsPaidInJewelsAndWithTooFewTheJewelGiftOpens()
 	{
-		StartRun(1);
+		GameRun.StartRun(1);
 		PlayerData.Instance.SetItemNum(PlayerData.ItemType.Jewel, 15);
 
 		GameRun.Tap("PlayerUI", "UseFullPowerOnClick");
@@ -100,7 +78,7 @@ public class RunDialogTests
 	[Fact]
 	public void TheNewPlayersGuideTakesOnlyTheSwipeItAsksForAndEndsAfterTheLast()
 	{
-		StartFresh();
+		GameRun.Start("PlayGameScene");
 		PlayerController player = PlayerController.Instance;
 		NewPlayerGuide guide = NewPlayerGuide.Instance;
 		EngineLoop.Run(5);
@@ -142,7 +120,7 @@ public class RunDialogTests
 	[Fact]
 	public void TheInRunUpgradeIsPaidInCoinsAndWithTooFewTheCoinGiftOpens()
 	{
-		StartRun(1);
+		GameRun.StartRun(1);
 		int price = ModelData.Instance.GetUpgradeCount(102);
 		PlayerData.Instance.SetItemNum(PlayerData.ItemType.Coin, price + 100);
 

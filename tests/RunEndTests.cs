@@ -11,9 +11,11 @@ public class RunEndTests
 	/// </summary>
 	private static void StartRun()
 	{
-		GameRun.Start("PlayGameScene");
-		PlayerData.Instance.SetNewPlayerToFalse();
-		PlayerData.Instance.SetShowUpgradeGuide(false);
+		GameRun.Start("PlayGameScene", null, () =>
+		{
+			PlayerData.Instance.SetNewPlayerToFalse();
+			PlayerData.Instance.SetShowUpgradeGuide(false);
+		});
 	}
 
 	private static bool Shown(string box)
@@ -143,10 +145,7 @@ public class RunEndTests
 	[Fact]
 	public void OnlyTheLevelsOwnGoalMovesItsStars()
 	{
-		string folder = GameRun.Start("PlayGameScene");
-		PlayerData.Instance.SetSelectedLevel(5);
-		PlayerData.Instance.SaveData();
-		GameRun.Start("PlayGameScene", folder);
+		GameRun.StartRun(5);
 		PlayerController.Instance.StartInvincible(30);
 		Assert.Equal(3, MissionState.Instance.MissionAlreadyGet);
 

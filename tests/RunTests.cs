@@ -7,9 +7,8 @@ public class RunTests
 	[Fact]
 	public void TheRunnerRunsOnWhileTheRoadIsLaidAheadAndTakenUpBehind()
 	{
-		GameRun.Start("PlayGameScene");
 		// Not a new player (CreateRoadManage keeps every piece then), and no obstacle ends the run.
-		PlayerData.Instance.SetNewPlayerToFalse();
+		GameRun.StartRun();
 		PlayerController.Instance.StartInvincible(30);
 		Assert.True(GameData.Instance.isStartRun);
 		float distance = GameData.Instance.RunDistance;

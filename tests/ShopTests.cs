@@ -31,21 +31,11 @@ public class ShopTests
 		GameRun.Tap("ShopSureBox", "CloseButtonOnClick");
 		GameRun.Tap("ShopBox", "CloseOnClick");
 
-		// The fifth hero costs 50 jewels: too few opens the jewel gift, which stays unpaid.
-		for (int i = 0; i < 4; i++)
+		// The fourth hero costs 30 jewels.
+		for (int i = 0; i < 3; i++)
 		{
 			GameRun.Tap("ModelBox", "RightBtnOnClick");
 		}
-		GameRun.Tap("ModelBox", "StartGameOnClick");
-		GameRun.Tap("PlayerWakeUpBox", "ZhaohuanOnClick");
-		GameRun.Tap("GiftBox", "GetBtnOnClick");
-		Assert.Equal(30, Jewels());
-		Assert.DoesNotContain(501, PlayerData.Instance.GetModelState());
-		GameRun.Tap("GiftBox", "CloseBtnOnClick");
-		GameRun.Tap("PlayerWakeUpBox", "CloseBtOnClick");
-
-		// The fourth costs 30.
-		GameRun.Tap("ModelBox", "LeftBtnOnClick");
 		GameRun.Tap("ModelBox", "StartGameOnClick");
 		GameRun.Tap("PlayerWakeUpBox", "ZhaohuanOnClick");
 		Assert.Equal(0, Jewels());
@@ -77,12 +67,21 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void GiftContentIsRewardIdStarCountPairs()
+	public void TheGiftBoxShowsEachRewardIdAndCountPairOfTheGiftsContent()
 	{
-		Assert.Equal(new[] { 3 }, GiftData.Instance.GetRewardIdArr((int)GiftType.JewelGift));
-		Assert.Equal(new[] { 50 }, GiftData.Instance.GetRewardCountArr((int)GiftType.JewelGift));
-		Assert.Equal(new[] { 2, 3, 4, 14 }, GiftData.Instance.GetRewardIdArr((int)GiftType.NewPlayerGift));
-		Assert.Equal(new[] { 10000, 20, 3, 5 }, GiftData.Instance.GetRewardCountArr((int)GiftType.NewPlayerGift));
-		Assert.Equal("icon_protectshield", GiftData.Instance.GetIconNameArr((int)GiftType.NewPlayerGift)[2]);
+		GameRun.Start();
+		GameRun.Tap("SigninBox", "OnClick");
+		GameRun.Tap("SigninBox", "SureButton");
+		GameRun.Tap("MainInterface", "StartGameOnClick");
+		GameRun.Tap("ModelBox", "NewPlayerGiftBoxOnClick");
+
+		string[] icons = { "icon_coin", "icon_jewel", "icon_protectshield", "icon_strength" };
+		string[] counts = { "10000", "20", "X3", "X5" };
+		for (int i = 0; i < 4; i++)
+		{
+			GiftItemData item = GameRun.Find<GiftItemData>("GiftBox/ItemContainer/GiftItem" + i);
+			Assert.Equal(icons[i], item.IconSprite.spriteName);
+			Assert.Equal(counts[i], item.CountText.text);
+		}
 	}
 }

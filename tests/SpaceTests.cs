@@ -12,8 +12,7 @@ public class SpaceTests
 	[Fact]
 	public void ARunFliesToSpaceCollectsThereAndRunsOnWithItsTotals()
 	{
-		GameRun.Start("PlayGameScene");
-		PlayerData.Instance.SetNewPlayerToFalse();
+		GameRun.StartRun();
 		PlayerController.Instance.StartInvincible(30);
 		GameData data = GameData.Instance;
 		EngineLoop.Run(4);
