@@ -51,6 +51,18 @@ public static class GameRun
 		EngineLoop.Run(1);
 	}
 
+	/// <summary>
+	/// A finger down, moved and up, as the host's swipe.
+	/// </summary>
+	public static void Swipe(float x, float y)
+	{
+		Vector3 from = new Vector3(480, 320, 0);
+		Input.SimulateMouse(from, true, false);
+		EngineLoop.Frame();
+		Input.SimulateMouse(from + new Vector3(x, y, 0), false, true);
+		EngineLoop.Frame();
+	}
+
 	public static T Find<T>(string objectName) where T : Component
 	{
 		return EngineLoop.FindAny(objectName).GetComponent<T>();

@@ -12,17 +12,6 @@ public class RunDialogTests
 		return GameObject.Find(box) != null;
 	}
 
-	/// <summary>
-	/// A finger down, moved and up, as the host's swipe.
-	/// </summary>
-	private static void Swipe(float x, float y)
-	{
-		Vector3 from = new Vector3(480, 320, 0);
-		Input.SimulateMouse(from, true, false);
-		EngineLoop.Frame();
-		Input.SimulateMouse(from + new Vector3(x, y, 0), false, true);
-		EngineLoop.Frame();
-	}
 
 	/// <summary>
 	/// Level 4's gift is the run help: a charged bottle offers it instead of power. Its paid side
@@ -85,23 +74,23 @@ public class RunDialogTests
 		Assert.True(guide.GuideObj.activeSelf);
 		Assert.True(GameData.Instance.IsPause);
 
-		Swipe(-200, 0);
+		GameRun.Swipe(-200, 0);
 		Assert.True(GameData.Instance.IsPause);
 		Assert.Equal(RoadPosition.MainMiddle, player.CurRunRoadPosition);
-		Swipe(200, 0);
+		GameRun.Swipe(200, 0);
 		Assert.False(guide.GuideObj.activeSelf);
 		Assert.Equal(RoadPosition.MainRight, player.CurRunRoadPosition);
 
 		// Each step pauses the run until its swipe, so a longer wait ends at the next step.
 		EngineLoop.Run(2);
-		Swipe(20, -200);
+		GameRun.Swipe(20, -200);
 		Assert.Equal(PlayerState.Roll, GameData.Instance.CurPlayerState);
 		EngineLoop.Run(2);
-		Swipe(20, 200);
+		GameRun.Swipe(20, 200);
 		Assert.Equal(PlayerState.Jump, GameData.Instance.CurPlayerState);
 		EngineLoop.Run(2);
 		Assert.False(player.isCanTouch);
-		Swipe(-200, 0);
+		GameRun.Swipe(-200, 0);
 		Assert.Equal(RoadPosition.MainMiddle, player.CurRunRoadPosition);
 		Assert.Equal(0, GameData.Instance.ColliderCountCount);
 

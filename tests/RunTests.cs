@@ -29,17 +29,17 @@ public class RunTests
 		GameRun.Start("PlayGameScene");
 		PlayerController player = PlayerController.Instance;
 
-		Swipe(-200, 0);
-		Swipe(-200, 0);
+		GameRun.Swipe(-200, 0);
+		GameRun.Swipe(-200, 0);
 		Assert.Equal(RoadPosition.MainLeft, player.CurRunRoadPosition);
 		EngineLoop.Run(0.5f);
 		Assert.Equal(RoadConst.MainLeft_Center, player.transform.position.x, 2);
-		Swipe(200, 0);
-		Swipe(200, 0);
-		Swipe(200, 0);
+		GameRun.Swipe(200, 0);
+		GameRun.Swipe(200, 0);
+		GameRun.Swipe(200, 0);
 		Assert.Equal(RoadPosition.MainRight, player.CurRunRoadPosition);
 
-		Swipe(0, 200);
+		GameRun.Swipe(0, 200);
 		Assert.Equal(PlayerState.Jump, GameData.Instance.CurPlayerState);
 		EngineLoop.Run(0.3f);
 		Assert.True(player.transform.position.y > 1);
@@ -47,23 +47,11 @@ public class RunTests
 		Assert.Equal(PlayerState.Running, GameData.Instance.CurPlayerState);
 		Assert.Equal(0, player.transform.position.y, 2);
 
-		Swipe(0, -200);
+		GameRun.Swipe(0, -200);
 		Assert.Equal(PlayerState.Roll, GameData.Instance.CurPlayerState);
 		Assert.Equal(0.8f, player.GetComponent<CharacterController>().height, 2);
 		EngineLoop.Run(1);
 		Assert.Equal(PlayerState.Running, GameData.Instance.CurPlayerState);
 		Assert.Equal(2, player.GetComponent<CharacterController>().height, 2);
-	}
-
-	/// <summary>
-	/// A finger down, moved and up, as the host's swipe.
-	/// </summary>
-	private static void Swipe(float x, float y)
-	{
-		Vector3 from = new Vector3(480, 320, 0);
-		Input.SimulateMouse(from, true, false);
-		EngineLoop.Frame();
-		Input.SimulateMouse(from + new Vector3(x, y, 0), false, true);
-		EngineLoop.Frame();
 	}
 }

@@ -379,13 +379,7 @@ public static class PlayGameScene
 		GameUpgradePart upgradePart = Child(box.transform, "GameUpgradePart").AddComponent<GameUpgradePart>();
 		upgradePart.modelBox = box;
 		Wire(upgradePart);
-		for (int i = 1; i <= 2; i++)
-		{
-			GameObject gift = Child(upgradePart.GiftListTran, "GiftItem" + i);
-			gift.AddComponent<tk2dSprite>();
-			Child(gift.transform, "NameText").AddComponent<EasyFontTextMesh>();
-			Child(gift.transform, "CountText").AddComponent<tk2dTextMesh>();
-		}
+		FullLevelGifts(upgradePart.GiftListTran);
 		box.upgradePart = upgradePart;
 		box.gameUIBG = Add<GameBackgroudEffect>(box.transform, "GameBackgroudEffect");
 		box.gameUIBG.CirclePartile.gameObject.SetActive(false);

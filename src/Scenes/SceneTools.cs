@@ -85,6 +85,20 @@ public static class SceneTools
 	}
 
 	/// <summary>
+	/// The full-level gifts of an upgrade part: GiftItem1 and GiftItem2 with their name and count.
+	/// </summary>
+	public static void FullLevelGifts(Transform giftList)
+	{
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject gift = Child(giftList, "GiftItem" + i);
+			gift.AddComponent<tk2dSprite>();
+			Child(gift.transform, "NameText").AddComponent<EasyFontTextMesh>();
+			Child(gift.transform, "CountText").AddComponent<tk2dTextMesh>();
+		}
+	}
+
+	/// <summary>
 	/// The buy buttons' colliders, which the pay boxes resize.
 	/// </summary>
 	public static void ButtonColliders(Transform root)

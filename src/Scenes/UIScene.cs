@@ -133,13 +133,7 @@ public static class UIScene
 		upgradePart.modelBox = modelBox;
 		Wire(selectPart);
 		Wire(upgradePart);
-		for (int i = 1; i <= 2; i++)
-		{
-			GameObject gift = Child(upgradePart.GiftListTran, "GiftItem" + i);
-			gift.AddComponent<tk2dSprite>();
-			Child(gift.transform, "NameText").AddComponent<EasyFontTextMesh>();
-			Child(gift.transform, "CountText").AddComponent<tk2dTextMesh>();
-		}
+		FullLevelGifts(upgradePart.GiftListTran);
 		Inside(upgradePart.UpgradeBtn, upgradePart.upgradeCountText, upgradePart.upgradeTypeSprite);
 		Inside(upgradePart.FullLevelContent, upgradePart.GiftListTran, upgradePart.FullLevelBtnCollider, upgradePart.FullLevelText);
 		Inside(upgradePart.DescContent, upgradePart.DescText);
