@@ -46,7 +46,9 @@ public static class Program
 					Console.WriteLine("No active object '" + (words.Length > 1 ? words[1] : "") + "' to tap.");
 					return;
 				}
-				target.SendMessage(words[2], SendMessageOptions.RequireReceiver);
+				// An optional whole number after the method is the message's value.
+				string[] call = words[2].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				target.SendMessage(call[0], call.Length > 1 ? (object)int.Parse(call[1]) : null, SendMessageOptions.RequireReceiver);
 				EngineLoop.Frame();
 				break;
 			case "type":

@@ -910,8 +910,7 @@ public class PlayerController : MonoBehaviour
 	public void StartRoleRelay()
 	{
 		GameData.Instance.isRoleRelay = true;
-		SetModel(GetRoleModelId());
-		GameData.Instance.Reborn();
+		ChangeModel(GetRoleModelId());
 	}
 
 	/// <summary>
@@ -920,7 +919,21 @@ public class PlayerController : MonoBehaviour
 	public void CancelRoleRelay()
 	{
 		GameData.Instance.isRoleRelay = false;
-		SetModel(PlayerData.Instance.GetSelectedModel());
+		ChangeModel(PlayerData.Instance.GetSelectedModel());
+	}
+
+	/// <summary>
+	/// The HUD's icons and power limit follow the new model before the run goes on.
+	/// </summary>
+	void ChangeModel(int modelId)
+	{
+		SetModel(modelId);
+		PlayerInfo.Instance.InitData(modelId);
+		PlayerUI.Instance.InitData(modelId);
+		if (MissionState.Instance != null)
+		{
+			MissionState.Instance.InitData(modelId);
+		}
 		GameData.Instance.Reborn();
 	}
 

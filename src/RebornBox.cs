@@ -101,7 +101,8 @@ public class RebornBox : MonoBehaviour
 			BottomTran.localPosition = new Vector3(0, -115, 0);
         }else{
 			ContentTran.localPosition = new Vector3(0,-25,0);
-            TipText.gameObject.SetActive(true);
+            // A free revive keeps the pay tip hidden, as PayVersionSetting left it.
+            TipText.gameObject.SetActive(GameData.Instance.RebornTime <= 0);
             BottomTran.gameObject.SetActive(false);
 			// Starts the bar at y 45 so ShowCallBack can slide it down to -115.
 			BottomTran.localPosition = new Vector3(0, 45, 0);

@@ -450,6 +450,9 @@ public class UIController : MonoBehaviour
 			case UIBoxType.ComplainBox:
 				complainBox.Back();
 				break;
+			case UIBoxType.SigninBox:
+				signinBox.Back();
+				break;
 		}
 	}
 

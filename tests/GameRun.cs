@@ -34,14 +34,19 @@ public static class GameRun
 	}
 
 	/// <summary>
-	/// A run of the level on a fresh save past the new player's run.
+	/// A run of the level, or of the endless mode ("WuJin", which no goal ends), on a fresh save
+	/// past the new player's run.
 	/// </summary>
-	public static void StartRun(int level = 1)
+	public static void StartRun(int level = 1, string mode = null)
 	{
 		Start("PlayGameScene", null, () =>
 		{
 			PlayerData.Instance.SetNewPlayerToFalse();
 			PlayerData.Instance.SetSelectedLevel(level);
+			if (mode != null)
+			{
+				PlayerData.Instance.SetGameMode(mode);
+			}
 		});
 	}
 

@@ -7,14 +7,19 @@ public class RunEndTests
 	private static int Jewel { get { return PlayerData.Instance.GetItemNum(PlayerData.ItemType.Jewel); } }
 
 	/// <summary>
-	/// A run of level 1 on a fresh save, past the new player's run and the upgrade guide.
+	/// A run of level 1 on a fresh save, past the new player's run and the upgrade guide, and past
+	/// what prepare changes.
 	/// </summary>
-	private static void StartRun()
+	private static void StartRun(System.Action prepare = null)
 	{
 		GameRun.Start("PlayGameScene", null, () =>
 		{
 			PlayerData.Instance.SetNewPlayerToFalse();
 			PlayerData.Instance.SetShowUpgradeGuide(false);
+			if (prepare != null)
+			{
+				prepare();
+			}
 		});
 	}
 
@@ -57,6 +62,7 @@ public class RunEndTests
 
 		Die();
 		Assert.False(Shown("RebornGuide"));
+		Assert.True(RebornBox.Instance.TipText.gameObject.activeSelf);
 		GameRun.Tap("RebornBox", "RebornOnClick");
 		Assert.Equal("Pay 13", PayBuild.PayBuildPayManage.LastRequest);
 		Assert.True(GameData.Instance.IsDead);
@@ -70,6 +76,55 @@ public class RunEndTests
 		{
 			PayBuild.PayBuildPayManage.TestAnswer = PayBuild.PayBuildPayManage.NotPaid;
 		}
+		AssertRunsOn();
+	}
+
+	/// <summary>
+	/// Xiao Bai's own skill is one free reborn a run: its box shows no pay tip.
+	/// </summary>
+	[Fact]
+	public void AFreeRebornShowsNoPayTip()
+	{
+		StartRun(() =>
+		{
+			PlayerData.Instance.SetShowRebornGuide(false);
+			PlayerData.Instance.SetSelectedModel(501);
+		});
+
+		Die();
+		Assert.Equal("免费复活", RebornBox.Instance.BuyText.text);
+		Assert.False(RebornBox.Instance.TipText.gameObject.activeSelf);
+		GameRun.Tap("RebornBox", "RebornOnClick");
+		AssertRunsOn();
+	}
+
+	/// <summary>
+	/// The relay character runs on after a fall, and the HUD shows it: its head, its power limit and
+	/// its own skill.
+	/// </summary>
+	[Fact]
+	public void ARelayHandsTheRunAndTheHudToTheRelayCharacter()
+	{
+		StartRun(() =>
+		{
+			PlayerData.Instance.SetShowRebornGuide(false);
+			PlayerData.Instance.SetRoleRelaySkillState(true);
+		});
+		Assert.Equal("100/100", PlayerInfo.Instance.powerCount.text);
+
+		GameData.Instance.ReducePlayerPower(GameData.Instance.PlayerPower);
+		EngineLoop.Run(2.5f);
+		Assert.True(Shown("RoleRelayBox"));
+		EngineLoop.Run(7);
+		Assert.False(Shown("RoleRelayBox"));
+		int relayModel = PlayerController.Instance.GetRoleModelId();
+		Assert.NotEqual(IDTool.GetModleKind(PlayerData.Instance.GetSelectedModel()), IDTool.GetModleKind(relayModel));
+		float power = ModelData.Instance.GetPower(relayModel);
+		Assert.EndsWith("/" + power, PlayerInfo.Instance.powerCount.text);
+		Assert.Equal(ModelData.Instance.GetPlayerIcon(relayModel), PlayerInfo.Instance.playerIcon.spriteName);
+		Assert.Equal(ModelData.Instance.GetPlayerIcon(relayModel), MissionState.Instance.AotemanIcon.spriteName);
+		string skill = PlayerData.Instance.GetPlayerSkillNameByModelId(relayModel) + PlayerData.Instance.GetPlayerSkillLevel(relayModel, PlayerData.SkillItemType.OwnSkill);
+		Assert.Equal(PlayerSkillData.Instance.GetIconName(skill), PlayerUI.Instance.OwnSkillItemData.IconSprite.spriteName);
 		AssertRunsOn();
 	}
 

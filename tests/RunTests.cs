@@ -7,8 +7,9 @@ public class RunTests
 	[Fact]
 	public void TheRunnerRunsOnWhileTheRoadIsLaidAheadAndTakenUpBehind()
 	{
-		// Not a new player (CreateRoadManage keeps every piece then), and no obstacle ends the run.
-		GameRun.StartRun();
+		// Not a new player (CreateRoadManage keeps every piece then), and no obstacle ends the run;
+		// the endless mode has no goal whose win would stop the distance.
+		GameRun.StartRun(1, "WuJin");
 		PlayerController.Instance.StartInvincible(30);
 		Assert.True(GameData.Instance.isStartRun);
 		float distance = GameData.Instance.RunDistance;

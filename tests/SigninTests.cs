@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using Xunit;
 
 public class SigninTests
@@ -39,5 +40,21 @@ public class SigninTests
 		GameRun.Tap("SigninBox", "SureButton");
 
 		Assert.Equal(countAfter, PlayerData.Instance.GetSignInTimes());
+	}
+
+	[Fact]
+	public void TheBackKeySignsInAndThenTakesTheReward()
+	{
+		GameRun.Start();
+
+		Input.SimulateKeyDown(KeyCode.Escape);
+		EngineLoop.Run(1);
+		Assert.True(SigninBox.Instance.AwardContent.activeSelf);
+		Input.SimulateKeyDown(KeyCode.Escape);
+		EngineLoop.Run(1);
+
+		Assert.Equal(500, PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin));
+		Assert.Equal(1, PlayerData.Instance.GetSignInTimes());
+		Assert.Equal(UIBoxType.MainInterface, UIController.Instance.curBoxType);
 	}
 }

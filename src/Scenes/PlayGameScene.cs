@@ -748,8 +748,8 @@ public static class PlayGameScene
 	#region Space
 
 	/// <summary>
-	/// The space stage: its data and managers outside, the stage itself (the space player with its
-	/// checks, the clouds) in SpaceGameObj, which is switched off once its Awake has run.
+	/// The space stage: its data, managers and clouds outside, the stage itself (the space player
+	/// with its checks) in SpaceGameObj, which is switched off once its Awake has run.
 	/// </summary>
 	private static GameObject Space(Transform root)
 	{
@@ -781,11 +781,15 @@ public static class PlayGameScene
 		Trigger(animationCheck, new Vector3(400, 40, 100), Vector3.zero);
 		GameObject groupCheck = Child(player.transform, "SpaceItemGroupCheck");
 		groupCheck.AddComponent<SpaceItemGroupCheck>();
-		groupCheck.AddComponent<SpaceCloudCheck>();
 		Trigger(groupCheck, new Vector3(40, 40, 100), Vector3.zero);
 
+		// The clouds and the check that takes them back stay on after leaving, so the clouds left
+		// over move off at cloudSpeed and are despawned.
+		GameObject cloudCheck = Child(root, "SpaceCloudCheck");
+		cloudCheck.AddComponent<SpaceCloudCheck>();
+		Trigger(cloudCheck, new Vector3(40, 40, 100), Vector3.zero);
 		SpawnPool clouds = PoolManager.Pools.Create("SpaceCloud");
-		clouds.transform.SetParent(spaceGameObj.transform, false);
+		clouds.transform.SetParent(root, false);
 		clouds.AddPrefab(Asset("Cloud1", cloud =>
 		{
 			cloud.AddComponent<SpaceCloudMove>();
