@@ -34,18 +34,17 @@ public static class GameRun
 	}
 
 	/// <summary>
-	/// A run of the level, or of the endless mode ("WuJin", which no goal ends), on a fresh save
-	/// past the new player's run.
+	/// A run of the level on a fresh save past the new player's run, and past what prepare changes.
 	/// </summary>
-	public static void StartRun(int level = 1, string mode = null)
+	public static void StartRun(int level = 1, Action prepare = null)
 	{
 		Start("PlayGameScene", null, () =>
 		{
 			PlayerData.Instance.SetNewPlayerToFalse();
 			PlayerData.Instance.SetSelectedLevel(level);
-			if (mode != null)
+			if (prepare != null)
 			{
-				PlayerData.Instance.SetGameMode(mode);
+				prepare();
 			}
 		});
 	}

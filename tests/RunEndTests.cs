@@ -12,9 +12,8 @@ public class RunEndTests
 	/// </summary>
 	private static void StartRun(System.Action prepare = null)
 	{
-		GameRun.Start("PlayGameScene", null, () =>
+		GameRun.StartRun(1, () =>
 		{
-			PlayerData.Instance.SetNewPlayerToFalse();
 			PlayerData.Instance.SetShowUpgradeGuide(false);
 			if (prepare != null)
 			{

@@ -9,7 +9,7 @@ public class RunTests
 	{
 		// Not a new player (CreateRoadManage keeps every piece then), and no obstacle ends the run;
 		// the endless mode has no goal whose win would stop the distance.
-		GameRun.StartRun(1, "WuJin");
+		GameRun.StartRun(1, () => PlayerData.Instance.SetGameMode("WuJin"));
 		PlayerController.Instance.StartInvincible(30);
 		Assert.True(GameData.Instance.isStartRun);
 		float distance = GameData.Instance.RunDistance;

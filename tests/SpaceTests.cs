@@ -13,7 +13,7 @@ public class SpaceTests
 	[Fact]
 	public void ARunFliesToSpaceTwiceCollectsThereAndRunsOnWithItsTotals()
 	{
-		GameRun.StartRun(1, "WuJin");
+		GameRun.StartRun(1, () => PlayerData.Instance.SetGameMode("WuJin"));
 		PlayerController.Instance.StartInvincible(60);
 		GameData data = GameData.Instance;
 		EngineLoop.Run(4);
