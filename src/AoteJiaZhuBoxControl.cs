@@ -112,7 +112,7 @@ public class AoteJiaZhuBoxControl : UIBoxBase
 			PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.AoteFamily, closeSprite);
 			// The cost string must parse as a float, or float.Parse throws before the button text
 			// is set.
-			float tmp = float.Parse(PayTipsData.Instance.GetCost(PayItemType.PlayerGift));
+			float tmp = float.Parse(PayTipsData.Instance.GetCost(PayItemType.PlayerGift), System.Globalization.CultureInfo.InvariantCulture);
 			PayBtText.text = PayJsonData.Instance.GetButtonText(PayJsonType.AoteFamily, tmp);
 		}
 		else

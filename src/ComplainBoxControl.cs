@@ -40,7 +40,7 @@ public class ComplainBoxControl : UIBoxBase
 	
 	public override void Hide()
 	{
-		UIBlackBGController.Instance.HideBlackBG(UIBoxType.SettingBox, 0f);
+		UIBlackBGController.Instance.HideBlackBG(UIBoxType.ComplainBox, 0f);
         MonoSingletonBase<UIEventLayerController>.Instance.SetEventLayer(UIEventLayer.UI);
 		UIController.Instance.Hide(UIBoxType.ComplainBox);
 		

@@ -59,7 +59,7 @@ public class DoubleCoinBox : UIBoxBase
 		{
 			PayJsonDataHelperMethod.SetHintText(PayJsonType.DoubleCoin, TipText);
 			PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.DoubleCoin, CloseSprte);
-			float tmp = float.Parse(PayTipsData.Instance.GetCost(PayItemType.DoubleCoin));
+			float tmp = float.Parse(PayTipsData.Instance.GetCost(PayItemType.DoubleCoin), System.Globalization.CultureInfo.InvariantCulture);
 			BuyText.text = PayJsonData.Instance.GetButtonText(PayJsonType.DoubleCoin, tmp);
 		}
 		else

@@ -260,7 +260,7 @@ public class GameGiftBox : MonoBehaviour
 			PayJsonDataHelperMethod.SetHintText(payJsonType, TipText);
 			PayJsonDataHelperMethod.SetCloseBtnSprite(payJsonType, CloseSprite);
 			
-			float cost=float.Parse(PayTipsData.Instance.GetCost(payItemType));
+			float cost=float.Parse(PayTipsData.Instance.GetCost(payItemType), System.Globalization.CultureInfo.InvariantCulture);
 			PayBtText.text=SingletonBase<PayJsonData>.Instance.GetButtonText(payJsonType, cost);
 		}
 		

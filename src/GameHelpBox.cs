@@ -235,7 +235,7 @@ public class GameHelpBox : MonoBehaviour
 					PayJsonDataHelperMethod.SetHintText(PayJsonType.RunHelper, TipText);
 					// float.Parse throws if the configured cost text is not a number, which aborts
 					// the rest of this setup.
-					float curPayCost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.RunHelper));
+					float curPayCost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.RunHelper), System.Globalization.CultureInfo.InvariantCulture);
 					PayBtText.text = PayJsonData.Instance.GetButtonText(PayJsonType.RunHelper, curPayCost);
 					break;
 			}

@@ -110,7 +110,7 @@ public class GameOneKeyFullLevelBox : MonoBehaviour
 			}
 
 			PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.OneKeyToFullLevel, CloseSprte);
-			float curPayCost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.OneKeyFullLevel));
+			float curPayCost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.OneKeyFullLevel), System.Globalization.CultureInfo.InvariantCulture);
 			PayBtText.text = PayJsonData.Instance.GetButtonText(PayJsonType.OneKeyToFullLevel, curPayCost);
 		}
 		else

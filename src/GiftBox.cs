@@ -308,7 +308,7 @@ public class GiftBox : UIBoxBase
                 TipText.OutlineColor = SingletonBase<PayJsonData>.Instance.GetHintTextOutlineColor(payJsonType);
             }
 
-            float realItemPrice = float.Parse(PayTipsData.Instance.GetCost(payItemType));
+            float realItemPrice = float.Parse(PayTipsData.Instance.GetCost(payItemType), System.Globalization.CultureInfo.InvariantCulture);
             PayBtText.text = SingletonBase<PayJsonData>.Instance.GetButtonText(payJsonType, realItemPrice);
 
             CloseSprite.SetSprite(SingletonBase<PayJsonData>.Instance.GetCloseBtSprite(payJsonType));

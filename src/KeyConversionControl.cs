@@ -72,6 +72,11 @@ public class KeyConversionControl : UIBoxBase
                 firstItemPosX = -120;
                 break;
         }
+        // The rewards of an earlier code go first.
+        foreach (Transform oldItem in RewardListTran)
+        {
+            Destroy(oldItem.gameObject);
+        }
         //根据预设兑换码的奖励数据创建每一个金币单元
         for (int i = 1; i <= awardCount; i++)
         {

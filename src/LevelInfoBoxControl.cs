@@ -254,6 +254,11 @@ public class LevelInfoBoxControl : UIBoxBase
 
     void ChallengeBtnOnClick()
     {
+        // The "-N" label shows from the first tap until the scene loads; a second tap is ignored.
+        if (showReduceStrengthCountText.gameObject.activeSelf)
+        {
+            return;
+        }
         AudioManger.Instance.PlaySound(AudioManger.SoundName.ButtonClick, AudioManger.PlaySoundType.Effect);
         //设置当前选中的关卡
         PlayerData.Instance.SetSelectedLevel(curLevel);

@@ -104,8 +104,8 @@ public class LockLevelBox : UIBoxBase
     void StarBtnOnClick()
     {
         AudioManger.Instance.PlaySound(AudioManger.SoundName.ButtonClick, 101);
-        Hide();
         if(needStarCount > 0){
+            Hide();
             DuplicateBoxManage.Instance.duplicateItemList[levelId].OnClick();
         }else{
             SetPlayerData();

@@ -88,6 +88,8 @@ public class MainInterfaceControl : UIBoxBase
 
     public override void Hide ()
     {
+        // A slide-in still running is stopped, so it cannot start the heart loops on a hidden screen.
+        DOTween.Kill("ButtonTween");
         RightPartTran.DOLocalMove(RightPartHidePos, playTime, false).SetId("ButtonTween");
         LeftPartTran.DOLocalMove(LeftPartHidePos, playTime, false).SetId("ButtonTween");
         BottomPartTran.DOLocalMove(BottomPartHidePos, playTime, false).SetId("ButtonTween");

@@ -105,7 +105,7 @@ public class NiuDanController : MonoBehaviour
         // Centre on x, rise to y 12, move to the front sorting order, then sink to y -45.
         seq.Append(transform.DOLocalMoveX(0, 0.5f, false)).Append(transform.DOLocalMoveY(12, 0.5f, false)).AppendCallback(SetOrderInLayer);
         float targetLocalYPos = -45;
-        var tw = transform.DOLocalMoveY(targetLocalYPos, 1.5f, false);
+        var tw = transform.DOLocalMoveY(targetLocalYPos, 1.5f, false).OnUpdate(UpdateClipArea);
         seq.Append(tw).AppendCallback(NiuDanMachineBoxControl.Instance.FinishDiuDanMotionCallback).AppendInterval(0.2f).OnComplete(OnFinish);
     }
 
@@ -124,11 +124,12 @@ public class NiuDanController : MonoBehaviour
     private void OnFinish()
     {
         DOTween.Kill(transform, false);
-        // Parked and hidden with physics and sorting restored, ready for the next StartRolling.
+        // Parked and hidden with physics, sorting and clip restored, ready for the next StartRolling.
         transform.localPosition = new Vector3(0, 12, 80);
         gameObject.SetActive(false);
         rb.isKinematic = false;
         sprite.SortingOrder = 22;
+        sprite.clipTopRight = Vector2.one;
     }
     
     void FixedUpdate()

@@ -64,7 +64,6 @@ public class OneKeyFullLevelBox : UIBoxBase
 
     public override void Hide()
     {
-        AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
         DOTween.Kill(transform);
         // The box slides off toward -hidePos, and HideCallBack deactivates it only when the move
         // is done.
@@ -102,9 +101,8 @@ public class OneKeyFullLevelBox : UIBoxBase
             }
             PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.OneKeyToFullLevel, CloseSprte);
             var costStr = PayTipsData.Instance.GetCost(PayItemType.OneKeyFullLevel);
-            // float.Parse uses the current culture, so a cost string with a decimal point may fail
-            // to parse or give a different value under some locales.
-            var costFloat = float.Parse(costStr);
+            // The table writes the cost with a dot, so it is parsed the same under every culture.
+            var costFloat = float.Parse(costStr, System.Globalization.CultureInfo.InvariantCulture);
             PayBtText.text = PayJsonData.Instance.GetButtonText(PayJsonType.OneKeyToFullLevel, costFloat);
         }
         else

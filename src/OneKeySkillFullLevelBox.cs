@@ -94,7 +94,7 @@ public class OneKeySkillFullLevelBox : UIBoxBase
 			PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.OneKeyToFullLevel, CloseSprite);
 			// The cost string must parse as a float, or float.Parse throws and the dialog stops
 			// partway through setup.
-			float itemNum = float.Parse(PayTipsData.Instance.GetCost(PayItemType.OneKeyFullLevel));
+			float itemNum = float.Parse(PayTipsData.Instance.GetCost(PayItemType.OneKeyFullLevel), System.Globalization.CultureInfo.InvariantCulture);
 			BuyText.text = PayJsonData.Instance.GetButtonText(PayJsonType.OneKeyToFullLevel, itemNum);
 		}
 		else

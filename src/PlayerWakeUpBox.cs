@@ -138,8 +138,8 @@ public class PlayerWakeUpBox : UIBoxBase
 			TipText.text = TipText.text.Replace("XX", ModelData.Instance.GetName(showModelId));
 			PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.OneKeyWakeUp, CloseSprte);
 			
-			// float.Parse throws if the cost text is not a number in the current culture.
-			float cost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.OneKeyWakeUp));
+			// The table writes the cost with a dot, so it is parsed the same under every culture.
+			float cost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.OneKeyWakeUp), System.Globalization.CultureInfo.InvariantCulture);
 			BuyText.text = PayJsonData.Instance.GetButtonText(PayJsonType.OneKeyWakeUp, cost);
 		}
 		

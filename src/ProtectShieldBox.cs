@@ -79,9 +79,8 @@ public class ProtectShieldBox : MonoBehaviour
         {
             PayJsonDataHelperMethod.SetHintText(PayJsonType.ProtectShield, TipText);
             PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.ProtectShield, CloseSprte);
-            // Parsed with float.Parse under the current culture, so the cost string must use the
-            // decimal separator that culture expects.
-            float money = float.Parse(PayTipsData.Instance.GetCost(PayItemType.ProtectShield));
+            // The table writes the cost with a dot, so it is parsed the same under every culture.
+            float money = float.Parse(PayTipsData.Instance.GetCost(PayItemType.ProtectShield), System.Globalization.CultureInfo.InvariantCulture);
             BuyText.text = PayJsonData.Instance.GetButtonText(PayJsonType.ProtectShield, money);
         }
         else

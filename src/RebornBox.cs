@@ -147,7 +147,7 @@ public class RebornBox : MonoBehaviour
 			PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.Reborn, CloseSprite);
 
 			// GetCost must return a numeric string; float.Parse throws on anything else.
-			float cost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.Reborn));
+			float cost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.Reborn), System.Globalization.CultureInfo.InvariantCulture);
 			BuyText.text = PayJsonData.Instance.GetButtonText (PayJsonType.Reborn, cost);
 		} else {
 			TipText.text = PayTipsData.Instance.GetTipText (13);

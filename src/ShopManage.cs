@@ -117,6 +117,8 @@ public class ShopManage : UIBoxBase
         PayVersionSetting();
         // Activated before the tween is started so that the move plays.
         gameObject.SetActive(true);
+        // A hide still sliding out is stopped, so its callback cannot deactivate the panel.
+        transform.DOKill();
         // Reset to the hidden start every time, so the slide-in always begins 1000 units above the
         // centre.
         transform.localPosition = hidePos;

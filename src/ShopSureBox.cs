@@ -91,6 +91,10 @@ public class ShopSureBox : UIBoxBase
                         JewelCount.transform.FindChild("BuyIconSprite").GetComponent<tk2dSprite>().scale = new Vector3(0.4f, 0.4f, 0.4f);
 
                     }
+                    else
+                    {
+                        JewelCount.transform.FindChild("BuyIconSprite").GetComponent<tk2dSprite>().scale = Vector3.one;
+                    }
 
                     DoubleCoin.SetActive(false);
                     CoinCount.SetActive(false);
@@ -180,10 +184,10 @@ public class ShopSureBox : UIBoxBase
     }
     public override void Hide()
     {
-        playTime = 0.3f;
+        float hideTime = 0.3f;
         transform.DOKill();
 
-        transform.DOLocalMove(-hidePos, playTime).SetEase(Ease.InOutBack).OnComplete(HideCallBack);
+        transform.DOLocalMove(-hidePos, hideTime).SetEase(Ease.InOutBack).OnComplete(HideCallBack);
 
         UIEventLayerController.Instance.SetEventLayer(UIEventLayer.Dialog);
 

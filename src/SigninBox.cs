@@ -87,10 +87,10 @@ public class SigninBox : UIBoxBase
         }
         // First run: lastDateStr is empty here, and DateTime.Parse would throw on an empty string.
         // So this branch returns before parsing, with DeltaDay left at 0 and IsSignIn false.
-        DeltaDay = (float)(nowTime - DateTime.Parse(lastDateStr)).TotalDays;
+        DeltaDay = (float)(nowTime.Date - DateTime.Parse(lastDateStr).Date).TotalDays;
 
-        // DeltaDay is elapsed time, not calendar days. Signing at 23:00 and coming back at 08:00
-        // gives 0.375, which counts as already signed today.
+        // DeltaDay counts calendar days. Signing at 23:00 and coming back at 08:00 gives 1, a new
+        // day of the streak.
         if (DeltaDay < 1)//小于1天
         {
             SetProgressData();
@@ -268,7 +268,7 @@ public class SigninBox : UIBoxBase
     {
         AudioManger.Instance.PlaySound(AudioManger.SoundName.Blink, 101);
 
-        if (DeltaDay > 1 && DeltaDay < 2)
+        if (DeltaDay >= 1 && DeltaDay < 2)
         {
             SignInCount++;
         }
@@ -425,7 +425,7 @@ public class SigninBox : UIBoxBase
 
             AwardIconNameList.Add(rewardIconName);
             AwardCountList.Add(rewardCount);
-            AwardTypeList.Add((PlayerData.ItemType)(SigninRewardData.Instance.GetRewardId(SignInCount)[0] - 1));
+            AwardTypeList.Add(itemType);
         }
 
         CollectInfoEvent.SendEvent(CollectInfoEvent.EventType.SignIn, new string[] {

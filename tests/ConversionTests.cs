@@ -46,6 +46,13 @@ public class ConversionTests
 		Assert.False(KeyConversionControl.Instance.ShowReward.activeSelf);
 		Assert.Null(PlayerData.Instance.GetExchangeCode());
 		Assert.Equal(coin, PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin));
+
+		// The cursor's flash stops while it is hidden.
+		TextMesh cursor = KeyConversionControl.Instance.KeyConversion.transform.Find("Cursor").GetComponent<TextMesh>();
+		cursor.gameObject.SetActive(false);
+		Color hidden = cursor.color;
+		EngineLoop.Run(1);
+		Assert.Equal(hidden, cursor.color);
 	}
 
 	[Fact]
@@ -68,7 +75,15 @@ public class ConversionTests
 
 		Random.InitState(7);
 		GameRun.Tap("NiuDanBox", "ChouJianBtnOnClick");
-		EngineLoop.Run(8);
+		// The winning capsule's clip follows its sink from y 12 to y -45, and is restored once it is parked.
+		for (int frame = 0; frame < 1000 && !NiuDanMachineBoxControl.Instance.NiuDanRewardContent.activeSelf; frame++)
+		{
+			EngineLoop.Frame();
+		}
+		tk2dClippedSprite winner = System.Array.Find(NiuDanMachineBoxControl.Instance.NiuDanListTran.GetComponentsInChildren<tk2dClippedSprite>(), sprite => sprite.SortingOrder == 25);
+		Assert.Equal(57f / 76, winner.clipTopRight.y, 3);
+		EngineLoop.Run(1);
+		Assert.Equal(1, winner.clipTopRight.y);
 
 		Assert.True(NiuDanMachineBoxControl.Instance.NiuDanRewardContent.activeSelf);
 		Assert.Equal(before + TurnplateData.Instance.GetRewardCount(row), PlayerData.Instance.GetItemNum(prize));

@@ -31,6 +31,8 @@ public class LevelScreenTests
 
 		GameRun.Tap("DuplicateBox/itemParent/DuplicateItem0", "OnClick");
 		Assert.Equal(UIBoxType.LevelInfoBox, UIController.Instance.curBoxType);
+		// A second tap while the "-N" label rises charges nothing more.
+		LevelInfoBoxControl.Instance.SendMessage("ChallengeBtnOnClick");
 		GameRun.Tap("LevelInfoBox", "ChallengeBtnOnClick");
 
 		Assert.Equal(10 - LevelData.Instance.GetUseStrength(1), Strength);

@@ -29,6 +29,10 @@ public class ShopTests
 		Assert.Equal(30, Jewels());
 		Assert.Equal(UIBoxType.ShopSureBox, UIController.Instance.curBoxType);
 		GameRun.Tap("ShopSureBox", "CloseButtonOnClick");
+		// Opened again while it slides out, the shop stays open.
+		ShopManage.Instance.SendMessage("CloseOnClick");
+		GameRun.Tap("MoneyBox", "AddJewelOnClick");
+		Assert.True(ShopManage.Instance.gameObject.activeSelf);
 		GameRun.Tap("ShopBox", "CloseOnClick");
 
 		// The fourth hero costs 30 jewels.

@@ -25,14 +25,18 @@ public class SigninTests
 		Assert.Equal(UIBoxType.MainInterface, UIController.Instance.curBoxType);
 	}
 
+	/// <summary>
+	/// The last sign-in was a second before midnight, daysAgo calendar days back: less than a day ago
+	/// for 1, and a skipped day for 2.
+	/// </summary>
 	[Theory]
-	[InlineData(1.5, 3, 4)]
-	[InlineData(3, 3, 1)]
-	public void AStreakGoesOnTheNextDayAndRestartsAfterTwoDays(double daysAgo, int count, int countAfter)
+	[InlineData(1, 3, 4)]
+	[InlineData(2, 3, 1)]
+	public void AStreakGoesOnTheNextDayAndRestartsAfterTwoDays(int daysAgo, int count, int countAfter)
 	{
 		string folder = GameRun.Start();
 		PlayerData.Instance.SetSignInTimes(count);
-		PlayerData.Instance.SetLastSignInDate(DateTime.Now.AddDays(-daysAgo).ToString());
+		PlayerData.Instance.SetLastSignInDate(DateTime.Today.AddDays(1 - daysAgo).AddSeconds(-1).ToString());
 		PlayerData.Instance.SaveData();
 
 		GameRun.Start(saveFolder: folder);
