@@ -41,7 +41,7 @@ public class CaiDaiEffect : MonoBehaviour
         // UP1 and Down2 first run once from where they stand. Their callbacks then wrap them to
         // the far edge and loop, so they trail the other ribbon of the pair.
         CaiDaiUP1.DOLocalMove(new Vector3(CaiDaiLeftPosX, CaiDaiUP1.localPosition.y, CaiDaiUP1.localPosition.z), TranCaiDaiSpeed, false).SetSpeedBased(true).OnComplete(Up1CallBack).SetId("CaiDai");
-        CaiDaiUP2.DOLocalMove(new Vector3(CaiDaiLeftPosX, CaiDaiUP1.localPosition.y, CaiDaiUP1.localPosition.z), TranCaiDaiSpeed, false).SetSpeedBased(true).SetLoops(-1, LoopType.Restart).SetId("CaiDai");//一致的时间操作
+        CaiDaiUP2.DOLocalMove(new Vector3(CaiDaiLeftPosX, CaiDaiUP2.localPosition.y, CaiDaiUP2.localPosition.z), TranCaiDaiSpeed, false).SetSpeedBased(true).SetLoops(-1, LoopType.Restart).SetId("CaiDai");//一致的时间操作
 
         CaiDaiDown1.DOLocalMove(new Vector3(CaiDaiRightPosX, CaiDaiDown1.localPosition.y, CaiDaiDown1.localPosition.z), TranCaiDaiSpeed, false).SetSpeedBased(true).SetLoops(-1, LoopType.Restart).SetId("CaiDai");//一致的时间操作
         CaiDaiDown2.DOLocalMove(new Vector3(CaiDaiRightPosX, CaiDaiDown2.localPosition.y, CaiDaiDown2.localPosition.z), TranCaiDaiSpeed, false).SetSpeedBased(true).OnComplete(Down2CallBack).SetId("CaiDai");

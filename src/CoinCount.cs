@@ -7,13 +7,22 @@ public class CoinCount : MonoBehaviour
     /// </summary>
     public tk2dTextMesh coinMultiText;
     private tk2dTextMesh CoinCountText;
+    private GameData gameData;
     
 	void OnEnable ()
     {
-        // These handlers are added every time the object is enabled.
-        MonoSingletonBase<GameData>.Instance.CollectCoinEvent += CoinCountChange;//收集金币的时候出发的事件
-        MonoSingletonBase<GameData>.Instance.CoinMultipleEvent += CoinMultiChange;//金币倍数改变时触发的事件
+        // These handlers are added every time the object is enabled, and removed in OnDisable.
+        gameData = MonoSingletonBase<GameData>.Instance;
+        gameData.CollectCoinEvent += CoinCountChange;//收集金币的时候出发的事件
+        gameData.CoinMultipleEvent += CoinMultiChange;//金币倍数改变时触发的事件
         CoinCountText = GetComponent<tk2dTextMesh>();
+    }
+
+    // The same GameData as in OnEnable, which may already be gone when the scene closes.
+    void OnDisable ()
+    {
+        gameData.CollectCoinEvent -= CoinCountChange;
+        gameData.CoinMultipleEvent -= CoinMultiChange;
     }
 	/// <summary>
     /// 改变金币的数量

@@ -31,6 +31,7 @@ public class GameRewardBox : MonoBehaviour
 	{
 		AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick, AudioManger.PlayType.PlayBuildIn);
 		this.Hide();
+		GameBackClickManage.Instance.AndroidBackKeyEnable = true;
 	}
 
 	public void Hide()
@@ -52,7 +53,7 @@ public class GameRewardBox : MonoBehaviour
 		BlackBGController.Instance.ShowBlackBG(GameDialogType.GameRewardBox, 0f);
 		this.transform.localPosition = new Vector3(0f, -180f, 0f);
 		base.gameObject.SetActive(true);
-		this.transform.DOLocalMove(Vector3.one, this.playTime, false).SetEase(Ease.InOutBack);
+		this.transform.DOLocalMove(Vector3.zero, this.playTime, false).SetEase(Ease.InOutBack);
 		for (int i = 0; i < 4; i++)
 		{
 			this.RewardContainer.FindChild("RewardItem" + i).GetComponent<GameRewardItemData>().ShowSelectedParticle();

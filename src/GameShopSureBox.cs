@@ -100,9 +100,13 @@ public class GameShopSureBox : MonoBehaviour
 
                         if (itemData.buyType == ShopItemType.StrengthGift)
                         {
-                            // The scale is set only for StrengthGift and is never reset, so a
-                            // later Jewel item shown in this box keeps the 0.4 scale.
+                            // The StrengthGift icon is shrunk to 0.4; a Jewel item gets it back at
+                            // full size.
                             JewelCount.transform.FindChild("BuyIconSprite").GetComponent<tk2dSprite>().scale = new Vector3(0.4f, 0.4f, 0.4f);
+                        }
+                        else
+                        {
+                            JewelCount.transform.FindChild("BuyIconSprite").GetComponent<tk2dSprite>().scale = Vector3.one;
                         }
 
                         DoubleCoin.SetActive(false);

@@ -246,6 +246,7 @@ public class MissionState : MonoBehaviour {
 		yield return new WaitForSeconds(1.3f);
 
 		FinishMission.transform.DOScale(Vector3.zero, 0.3f);
+		yield return new WaitForSeconds(0.3f);
 		FinishMission.gameObject.SetActive(false);
 	}
 

@@ -360,17 +360,18 @@ public class ObstacleBase : ItemBase
 
         // The ray follows the kick offset for its full length.
         RaycastHit[] hits = Physics.RaycastAll(startPos, endPos, orginalMag);
+        float nearestWall = float.MaxValue;
 
         foreach (var hit in hits)
         {
             ItemBase hitItemBase = hit.transform.GetComponent<ItemBase>();
             Renderer hitRenderer = hit.transform.GetComponent<Renderer>();
 
-            if (hitItemBase && (hitItemBase.itemType == ItemType.QiangBi))  //如果碰到墙壁那么
+            if (hitItemBase && (hitItemBase.itemType == ItemType.QiangBi) && hit.distance < nearestWall)  //如果碰到墙壁那么
             {
                 // The offset ends 3 units short of the wall, e.g. a wall 10 away along the path
-                // gives a 7 long offset. If several walls are hit, the last one in the array wins,
-                // and RaycastAll does not sort hits by distance.
+                // gives a 7 long offset. RaycastAll does not sort hits, so the nearest wall is kept.
+                nearestWall = hit.distance;
                 add = (hit.point - transform.position - endPos * 3);
             }
         }

@@ -103,12 +103,12 @@ public class PauseBox : MonoBehaviour {
 	void UpdateModel(int modelId) {
 		this.modelId = modelId;
 		curLevel = ModelData.Instance.GetLevel(modelId);
-		// maxLevel is read once in Init for the first model and is not refreshed when the model
-		// changes.
+		maxLevel = ModelData.Instance.GetMaxLevel(modelId);
 		if(curLevel < maxLevel){
 			DescText.text = "升级可以增强" + ModelData.Instance.GetName(modelId) + "的战斗力";
 			UpgradeNodeText.text = (maxLevel - curLevel).ToString();
 			UpgradeNode.SetActive(true);
+			UpgradeText.text = "升级";
 		} else {
 			DescText.text = TipsData.Instance.GetRandomContent();
 			UpgradeNode.SetActive(false);
@@ -121,9 +121,9 @@ public class PauseBox : MonoBehaviour {
 
 		scoreText.text = ((int)MonoSingletonBase<GameData>.Instance.WuJinHighestScore).ToString()+"分";
 
-		// Seconds are truncated; the mm:ss format drops hours, so 3725 s shows as 02:05.
+		// Seconds are truncated; the minutes count the hours in, so 3725 s shows as 62:05.
 		System.TimeSpan timespan = new System.TimeSpan(0, 0, (int)MonoSingletonBase<GameData>.Instance.PlayUseTime);
-		timeText.text = System.Convert.ToDateTime(timespan.ToString()).ToString("mm:ss");
+		timeText.text = string.Format("{0:00}:{1:00}", (int)timespan.TotalMinutes, timespan.Seconds);
 
 		roleSprite.SetSprite("role_" + PlayerData.Instance.GetPlayerSkillNameByModelId(modelId));
 
@@ -132,12 +132,11 @@ public class PauseBox : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Hide already shows the resume box, so this path calls Show a second time.
+	/// Hide shows the resume box and its countdown.
 	/// </summary>
 	void ResumeBtnOnClick(){
 		AudioManger.Instance.PlaySound(AudioManger.SoundName.ButtonClick, 101);
 		Hide();
-		GameResumeBox.Instance.Show();
 	}
 
 	void HomeBtnOnClick() {

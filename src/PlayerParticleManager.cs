@@ -323,6 +323,10 @@ public class PlayerParticleManager : MonoBehaviour
 			XunYunParticle.Stop();
 			XunYunParticle.gameObject.SetActive(false);
 			break;
+		case PlayerParticleType.JLKJParticle:
+			JLKJParticle.Stop();
+			JLKJParticle.gameObject.SetActive(false);
+			break;
 		}
 	}
 }

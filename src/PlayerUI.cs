@@ -250,9 +250,6 @@ public class PlayerUI : MonoBehaviour
             PlayerData.ItemType useType = BuySkillData.Instance.GetBuyType(PlayerData.ItemType.FullPower.ToString());
             if (PlayerData.Instance.GetItemNum(useType) >= useCost)
             {
-                // On this path the FullPower sound also plays again below, so it is heard twice.
-                // The owned-item path plays it only once.
-                AudioManger.Instance.PlaySound(AudioManger.SoundName.FullPower);
                 PlayerData.Instance.ReduceItemNum(useType, useCost);
             }
             else

@@ -78,6 +78,8 @@ public class RebornBox : MonoBehaviour
 		setRoleInfo();
 
 		gameObject.SetActive(true);
+		// A hide still sliding off is stopped, so its callback cannot deactivate this box.
+		DOTween.Kill(transform);
 		transform.localPosition = Vector3.zero;
 		
 		BlackBGController.Instance.ShowBlackBG(GameDialogType.GameRebornBox, 0);
@@ -209,14 +211,15 @@ public class RebornBox : MonoBehaviour
 		this.modelId = modelId;
 		
 		curLevel = ModelData.Instance.GetLevel(modelId);
+		maxLevel = ModelData.Instance.GetMaxLevel(modelId);
 		
-		// maxLevel is read once in Init and is not refreshed when the model changes here.
 		if (curLevel < maxLevel) {
 			DescText.text = "升级可以增强" + ModelData.Instance.GetName(modelId) + "的战斗力";
 			// Shows the number of levels still available, for example max 5 and current 2 gives
 			// "3".
 			UpgradeNodeText.text = (maxLevel - curLevel).ToString();
 			UpgradeNode.SetActive(true);
+			UpgradeText.text = "升级";
 		} else {
 			DescText.text = TipsData.Instance.GetRandomContent();
 			

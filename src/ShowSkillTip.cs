@@ -32,6 +32,8 @@ public class ShowSkillTip : MonoBehaviour {
             CrazyRunTip.transform.localPosition = new Vector3(0, -30, 0);
         }
 
+        // A newer call restarts the three seconds.
+        StopCoroutine("Hide");
         StartCoroutine("Hide");
     }
 

@@ -251,12 +251,13 @@ public class StraightRoad : RoadBase
 		offsetBase = building.localPosition;
 	}
 	/// <summary>
-	/// Elevator buildings are never shifted, so offsetBase keeps whatever value it had before.
+	/// Elevator buildings are never shifted, so offsetBase is their own unshifted position.
 	/// </summary>
 	private void SetElevatorBuildings()
 	{
 		Transform building = buildingTran.FindChild("Building");
 		SetDangBanEnd(building);
+		offsetBase = building.localPosition;
 	}
 	private void SetDangBanEnd(Transform parent)
 	{

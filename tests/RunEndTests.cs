@@ -183,6 +183,10 @@ public class RunEndTests
 		EngineLoop.Run(0.1f);
 		Assert.True(Shown("GameRewardBox"));
 		GameRun.Tap("GameRewardBox", "SureBtnOnClick");
+		// Closed by its close button instead, the box gives the back key back too.
+		GameRewardBox.Instance.Show();
+		GameRun.Tap("GameRewardBox", "Back");
+		Assert.True(GameBackClickManage.Instance.AndroidBackKeyEnable);
 
 		GameRun.Tap("ScoreXunBaoBox", "CloseOnClick");
 		Assert.Equal("UIScene", Application.loadedLevelName);
