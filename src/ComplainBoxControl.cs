@@ -22,6 +22,8 @@ public class ComplainBoxControl : UIBoxBase
 		// calls find no placeholder and leave the number as it is.
 		phoneNumber.text = phoneNumber.text.Replace("TelephoneNumber", PlatformSetting.Instance.TelephoneNumber);
         this.gameObject.SetActive(true);
+		// A hide still sliding out is stopped, so its callback cannot deactivate the box.
+		transform.DOKill();
 		UIBlackBGController.Instance.ShowBlackBG(UIBoxType.ComplainBox, 0f, 0.5f);		
 		
 		if(QualitySetting.IsHighQuality)

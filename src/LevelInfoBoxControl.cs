@@ -83,6 +83,8 @@ public class LevelInfoBoxControl : UIBoxBase
         //技巧设置
         InitSkillContent();
         gameObject.SetActive(true);
+        // A hide still sliding out is stopped, so its callback cannot deactivate the box.
+        transform.DOKill();
         UIBlackBGController.Instance.ShowBlackBG(UIBoxType.LevelInfoBox);
         transform.localPosition = hidePos;
         // playTime is shared: 0.5 s elastic on high quality, otherwise 0.3 s with the default

@@ -65,6 +65,8 @@ public class LockLevelBox : UIBoxBase
     public override void Show()
     {
         gameObject.SetActive(true);
+        // A hide still sliding out is stopped, so its callback cannot deactivate the box.
+        transform.DOKill();
         UIBlackBGController.Instance.ShowBlackBG(UIBoxType.LockLevelBox,0.0f,0.5f);
 
         transform.localPosition = hidePos;

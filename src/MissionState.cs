@@ -182,9 +182,9 @@ public class MissionState : MonoBehaviour {
 	void FinishMissionEvent(float num) {
 		if(isTimeLimitMission) {
 			// Scans from the highest star down; the first threshold still above num sets the
-			// remaining stars, and any change announces a lost star.
-			for(int i=3; i>0; i--) {
-				if(num < MissionStepCount[i - 1]) {
+			// remaining stars, none once num reaches the last, and any change announces a lost star.
+			for(int i=3; i>=0; i--) {
+				if(i == 0 || num < MissionStepCount[i - 1]) {
 					if(missionAlreadyGet != i) {
 						// Star i + 1 is the star just lost; when i is 3 this looks up a fourth
 						// star child.
@@ -256,8 +256,8 @@ public class MissionState : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Input, the back key and event handling are disabled before the 1.5 s delay, so nothing can
-	/// interrupt the win sequence.
+	/// Input, the back key and event handling are disabled before the 1.5 s delay, so no tap can
+	/// interrupt the win sequence; a fall in the delay ends the run instead of the win.
 	/// </summary>
 	IEnumerator DelayWin() {
 		PlayerController.Instance.touchInput = false;
@@ -279,6 +279,10 @@ public class MissionState : MonoBehaviour {
 		MonoSingletonBase<GameData>.Instance.StopUsePower();
 		
 		yield return new WaitForSeconds(1.5f);
+		// A fall in the wait ends the run through the reborn box instead.
+		if(MonoSingletonBase<GameData>.Instance.IsDead) {
+			yield break;
+		}
 
 		MonoSingletonBase<GameData>.Instance.Win();
 

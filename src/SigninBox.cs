@@ -266,6 +266,11 @@ public class SigninBox : UIBoxBase
     //Sigin
     public void OnClick()
     {
+        // The award is already up: a second tap signs in no second day.
+        if (AwardContent.activeSelf)
+        {
+            return;
+        }
         AudioManger.Instance.PlaySound(AudioManger.SoundName.Blink, 101);
 
         if (DeltaDay >= 1 && DeltaDay < 2)
@@ -437,6 +442,9 @@ public class SigninBox : UIBoxBase
     //领奖的点击确定
     public void SureButton()
     {
+        // Confirmed within DelayAward's wait, the award's backdrop and layer are not set up after
+        // the box closes.
+        StopCoroutine("DelayAward");
         AudioManger.Instance.PlaySound(AudioManger.SoundName.CashMachine, 101);
         // Count and date are saved only here, on confirming the reward. Date is written with
         // ToString() and read back with DateTime.Parse, so the two formats must stay matched.

@@ -30,6 +30,9 @@ public class LevelScreenTests
 		OpenLevelScreen(() => { });
 
 		GameRun.Tap("DuplicateBox/itemParent/DuplicateItem0", "OnClick");
+		// Closed and opened again while it slides out, the box stays open.
+		LevelInfoBoxControl.Instance.SendMessage("CloseBtOnClick");
+		GameRun.Tap("DuplicateBox/itemParent/DuplicateItem0", "OnClick");
 		Assert.Equal(UIBoxType.LevelInfoBox, UIController.Instance.curBoxType);
 		// A second tap while the "-N" label rises charges nothing more.
 		LevelInfoBoxControl.Instance.SendMessage("ChallengeBtnOnClick");
@@ -67,6 +70,9 @@ public class LevelScreenTests
 		});
 		Assert.False(DuplicateBoxManage.Instance.duplicateItemList[10].lightLoveSprite.activeSelf);
 
+		GameRun.Tap("DuplicateBox/itemParent/LockLevelItem0", "LockBtnOnClick");
+		// Closed and opened again while it slides out, the box stays open.
+		LockLevelBox.Instance.SendMessage("CloseBtnOnClick");
 		GameRun.Tap("DuplicateBox/itemParent/LockLevelItem0", "LockBtnOnClick");
 		GameRun.Tap("LockLevelBox", button);
 		EngineLoop.Run(1);

@@ -197,6 +197,26 @@ public class RunEndTests
 	}
 
 	/// <summary>
+	/// A fall in the 1.5 seconds between the third star and the win ends the run through the reborn
+	/// box alone, and pays the run's coins once.
+	/// </summary>
+	[Fact]
+	public void AFallBeforeTheWinEndsTheRunOnce()
+	{
+		StartRun(() => PlayerData.Instance.SetShowRebornGuide(false));
+
+		GameData.Instance.CollectCoin += 150;
+		Die();
+		EngineLoop.Run(4);
+		Assert.False(GameData.Instance.isWin);
+		Assert.False(Shown("ScoreBox/ScoreXunBaoBox"));
+
+		GameRun.Tap("RebornBox", "CloseOnClick");
+		EngineLoop.Run(1);
+		Assert.Equal(Coin.ToString(), GameRun.Find<EasyFontTextMesh>("ScoreXunBaoBox/coinText").text);
+	}
+
+	/// <summary>
 	/// Level 5's goal is to hit few obstacles: its stars start earned and go as the hits pass the
 	/// thresholds; coins, another goal's counter, leave them, and the level is not won.
 	/// </summary>
@@ -213,6 +233,8 @@ public class RunEndTests
 		Assert.Equal(2, MissionState.Instance.MissionAlreadyGet);
 		GameData.Instance.ColliderCountCount += 2;
 		Assert.Equal(1, MissionState.Instance.MissionAlreadyGet);
+		GameData.Instance.ColliderCountCount += 2;
+		Assert.Equal(0, MissionState.Instance.MissionAlreadyGet);
 		EngineLoop.Run(2);
 		Assert.False(GameData.Instance.isWin);
 	}

@@ -39,6 +39,21 @@ public class SettingsTests
 		Assert.Equal(UIBoxType.MainInterface, UIController.Instance.curBoxType);
 	}
 
+	/// <summary>
+	/// The complaint box, closed and opened again while it slides out, stays open.
+	/// </summary>
+	[Fact]
+	public void TheComplaintBoxOpenedAgainWhileItClosesStaysOpen()
+	{
+		StartSignedIn();
+		GameRun.Tap("MainInterface", "TelephoneBtOnClick");
+		GameObject.Find("ComplainBox").SendMessage("CloseBtOnClick");
+		GameRun.Tap("MainInterface", "TelephoneBtOnClick");
+
+		Assert.Equal(UIBoxType.ComplainBox, UIController.Instance.curBoxType);
+		Assert.NotNull(GameObject.Find("ComplainBox"));
+	}
+
 	[Fact]
 	public void AchievementsAreCreatedAdvancedByARunsResultsAndClaimedOnce()
 	{

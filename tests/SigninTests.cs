@@ -10,6 +10,8 @@ public class SigninTests
 		string folder = GameRun.Start();
 		Assert.Equal(UIBoxType.SigninBox, UIController.Instance.curBoxType);
 
+		// A second tap while the award comes up signs in no second day.
+		SigninBox.Instance.SendMessage("OnClick");
 		GameRun.Tap("SigninBox", "OnClick");
 		Assert.True(SigninBox.Instance.AwardContent.activeSelf);
 		GameRun.Tap("SigninBox", "SureButton");
@@ -46,13 +48,18 @@ public class SigninTests
 		Assert.Equal(countAfter, PlayerData.Instance.GetSignInTimes());
 	}
 
-	[Fact]
-	public void TheBackKeySignsInAndThenTakesTheReward()
+	/// <summary>
+	/// The second press comes after the award is up, or before it has finished coming up.
+	/// </summary>
+	[Theory]
+	[InlineData(1f)]
+	[InlineData(0.1f)]
+	public void TheBackKeySignsInAndThenTakesTheReward(float wait)
 	{
 		GameRun.Start();
 
 		Input.SimulateKeyDown(KeyCode.Escape);
-		EngineLoop.Run(1);
+		EngineLoop.Run(wait);
 		Assert.True(SigninBox.Instance.AwardContent.activeSelf);
 		Input.SimulateKeyDown(KeyCode.Escape);
 		EngineLoop.Run(1);
@@ -60,5 +67,6 @@ public class SigninTests
 		Assert.Equal(500, PlayerData.Instance.GetItemNum(PlayerData.ItemType.Coin));
 		Assert.Equal(1, PlayerData.Instance.GetSignInTimes());
 		Assert.Equal(UIBoxType.MainInterface, UIController.Instance.curBoxType);
+		Assert.Equal(UIEventLayer.UI, UIEventLayerController.Instance.curUIEventLayer);
 	}
 }
