@@ -64,6 +64,7 @@ public class OneKeyFullLevelBox : UIBoxBase
 
     public override void Hide()
     {
+        AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
         DOTween.Kill(transform);
         // The box slides off toward -hidePos, and HideCallBack deactivates it only when the move
         // is done.
@@ -75,7 +76,7 @@ public class OneKeyFullLevelBox : UIBoxBase
 
     public override void Back()
     {
-        AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
+        // Hide plays the close sound, also for the back key and a finished purchase.
         Hide();
     }
 
@@ -142,7 +143,6 @@ public class OneKeyFullLevelBox : UIBoxBase
 
     private void CloseBtnOnClick()
     {
-        AudioManger.Instance.PlaySound(AudioManger.SoundName.CloseBtClick);
         Hide();
     }
 }
