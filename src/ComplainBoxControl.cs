@@ -57,7 +57,7 @@ public class ComplainBoxControl : UIBoxBase
 	
 	void HideCallBack()
     {
-        this.gameObject.gameObject.SetActive(false);
+        this.gameObject.SetActive(false);
     }
 	
 	void CloseBtOnClick()

@@ -88,7 +88,7 @@ public class ConversionCenterControl : UIBoxBase
 	
 	void HideCall()
 	{
-		this.gameObject.gameObject.SetActive(false);
+		this.gameObject.SetActive(false);
 	}
 	
 	void InitData()

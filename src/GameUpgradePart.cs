@@ -146,16 +146,16 @@ public class GameUpgradePart : MonoBehaviour
             }
         }
     }
-    public void ShowFullLevelContent(bool flag)
+    public void ShowFullLevelContent(bool isFullLevel)
     {
-        UpgradeBtn.SetActive(!flag);
-        MaxLevelSprite.SetActive(flag);
-        FullLevelContent.SetActive(!flag);
-        DescContent.SetActive(flag);
-        PowerUpgradeContent.SetActive(!flag);
-        PowerFullLevelContent.SetActive(flag);
-        CoinUpgradeContent.SetActive(!flag);
-        CoinFullLevelContent.SetActive(flag);
+        UpgradeBtn.SetActive(!isFullLevel);
+        MaxLevelSprite.SetActive(isFullLevel);
+        FullLevelContent.SetActive(!isFullLevel);
+        DescContent.SetActive(isFullLevel);
+        PowerUpgradeContent.SetActive(!isFullLevel);
+        PowerFullLevelContent.SetActive(isFullLevel);
+        CoinUpgradeContent.SetActive(!isFullLevel);
+        CoinFullLevelContent.SetActive(isFullLevel);
     }
     /// <summary>
     /// Grants both max-level gifts, then jumps straight to the max model id and rebuilds the panel

@@ -63,7 +63,7 @@ public class LockWuJinBoxControl : UIBoxBase
 
     void HideCall()
     {
-        gameObject.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
 

@@ -80,7 +80,7 @@ public class NiuDanMachineBoxControl : UIBoxBase {
 
 	private void HideCall()
 	{
-		gameObject.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 
 		// Restores the standard -9.8 gravity that Show replaced with myLocalGravity.
 		Physics.gravity = new Vector3(0.0f, -9.8f, 0.0f);

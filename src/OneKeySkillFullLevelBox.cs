@@ -77,7 +77,7 @@ public class OneKeySkillFullLevelBox : UIBoxBase
 
 	private void HideCall()
 	{
-		gameObject.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void PayVersionSetting()
@@ -94,8 +94,8 @@ public class OneKeySkillFullLevelBox : UIBoxBase
 			PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.OneKeyToFullLevel, CloseSprite);
 			// The cost string must parse as a float, or float.Parse throws and the dialog stops
 			// partway through setup.
-			float itemNum = float.Parse(PayTipsData.Instance.GetCost(PayItemType.OneKeyFullLevel), System.Globalization.CultureInfo.InvariantCulture);
-			BuyText.text = PayJsonData.Instance.GetButtonText(PayJsonType.OneKeyToFullLevel, itemNum);
+			float cost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.OneKeyFullLevel), System.Globalization.CultureInfo.InvariantCulture);
+			BuyText.text = PayJsonData.Instance.GetButtonText(PayJsonType.OneKeyToFullLevel, cost);
 		}
 		else
 		{

@@ -106,30 +106,30 @@ public class UpgradePart : MonoBehaviour
 	{	
 		PayVersionSetting();
 		
-		Transform TmpTran;
+		Transform giftItemTran;
 		// Expects children GiftItem1 and GiftItem2. A missing child makes FindChild return null
 		// and GetComponent throw. Indices 1 and 2 match the grants in UpgradeToFullLevel.
 		for (int i=1;i<=2;i++)
 		{
-			TmpTran = GiftListTran.FindChild("GiftItem"+i);
+			giftItemTran = GiftListTran.FindChild("GiftItem"+i);
 		
-			TmpTran.GetComponent<tk2dSprite>().SetSprite(FullLevelGiftData.Instance.GetGiftIcon(i));
-			TmpTran.GetComponent<tk2dSprite>().scale = new Vector3(0.8f, 0.8f, 0.8f);
-			TmpTran.FindChild("NameText").GetComponent<EasyFontTextMesh>().text = FullLevelGiftData.Instance.GetGiftDesc(i);
-			TmpTran.FindChild("CountText").GetComponent<tk2dTextMesh>().text = "X" + FullLevelGiftData.Instance.GetGiftCount(i);
+			giftItemTran.GetComponent<tk2dSprite>().SetSprite(FullLevelGiftData.Instance.GetGiftIcon(i));
+			giftItemTran.GetComponent<tk2dSprite>().scale = new Vector3(0.8f, 0.8f, 0.8f);
+			giftItemTran.FindChild("NameText").GetComponent<EasyFontTextMesh>().text = FullLevelGiftData.Instance.GetGiftDesc(i);
+			giftItemTran.FindChild("CountText").GetComponent<tk2dTextMesh>().text = "X" + FullLevelGiftData.Instance.GetGiftCount(i);
 		}
 	}
 	
-	public void ShowFullLevelContent(bool flag)
+	public void ShowFullLevelContent(bool isFullLevel)
 	{
-		UpgradeBtn.SetActive(!flag);
-		MaxLevelSprite.SetActive(flag);
-		FullLevelContent.SetActive(!flag);
-		DescContent.SetActive(flag);
-		PowerUpgradeContent.SetActive(!flag);
-		PowerFullLevelContent.SetActive(flag);
-		CoinUpgradeContent.SetActive(!flag);
-		CoinFullLevelContent.SetActive(flag);
+		UpgradeBtn.SetActive(!isFullLevel);
+		MaxLevelSprite.SetActive(isFullLevel);
+		FullLevelContent.SetActive(!isFullLevel);
+		DescContent.SetActive(isFullLevel);
+		PowerUpgradeContent.SetActive(!isFullLevel);
+		PowerFullLevelContent.SetActive(isFullLevel);
+		CoinUpgradeContent.SetActive(!isFullLevel);
+		CoinFullLevelContent.SetActive(isFullLevel);
 	}
 
 	/// <summary>
