@@ -14,7 +14,7 @@ public class ItemDropEffect : MonoBehaviour
 	{
 		this.hidePos = hidePos;
 		base.gameObject.SetActive(true);
-		ShortcutExtensions.DOLocalMove(base.transform, showPos, 0.2f, false);
+		base.transform.DOLocalMove(showPos, 0.2f);
 		StartCoroutine("HideEffect");
 	}
 
@@ -23,7 +23,7 @@ public class ItemDropEffect : MonoBehaviour
 		// The 0.8 s wait is counted from the start of the 0.2 s move out, so the item rests for
 		// about 0.6 s. Recycling follows the 0.5 s move back, about 1.3 s after ShowEffect.
 		yield return new WaitForSeconds(0.8f);
-		ShortcutExtensions.DOLocalMove(base.transform, hidePos, 0.5f, false);
+		base.transform.DOLocalMove(hidePos, 0.5f);
 		yield return new WaitForSeconds(0.5f);
 		Recycle();
 	}

@@ -98,10 +98,10 @@ public class ItemDropManager : MonoBehaviour
         // ItemDropData is a struct, so each Add below stores a copy of its current values.
         ItemDropData dataSinge = new ItemDropData();
 
-        Vector3 temp = PlayerCamera.WorldToScreenPoint(pos);
-        temp.z = 0f;
+        Vector3 screenPos = PlayerCamera.WorldToScreenPoint(pos);
+        screenPos.z = 0f;
 
-        Vector3 worldPos = UICarema.ScreenToWorldPoint(temp);
+        Vector3 worldPos = UICarema.ScreenToWorldPoint(screenPos);
 
         for (int i = 0; i < levelDropTypeArr.Length; i++)
         {

@@ -202,8 +202,8 @@ public class ItemGroup : MonoBehaviour
             {
                 // Raised items lower the shadow by their height plus 0.01, e.g. shadow y 0.05 and
                 // item y 1 give -0.96; items at y 0 or below skip the extra 0.01.
-                float value = item.localPosition.y > 0 ? shadow.localPosition.y - item.localPosition.y - 0.01f : shadow.localPosition.y - item.localPosition.y;
-                shadow.localPosition = new Vector3(shadow.localPosition.x, value, shadow.localPosition.z);
+                float shadowY = item.localPosition.y > 0 ? shadow.localPosition.y - item.localPosition.y - 0.01f : shadow.localPosition.y - item.localPosition.y;
+                shadow.localPosition = new Vector3(shadow.localPosition.x, shadowY, shadow.localPosition.z);
             }
             // Spreads the spawning over frames, one item per frame.
             yield return new WaitForEndOfFrame();

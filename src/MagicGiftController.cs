@@ -49,8 +49,7 @@ public class MagicGiftController : MonoBehaviour
 
         // The ItemPool prefab names must equal the enum names exactly.
         giftTran = itemPool.Spawn(type.ToString());
-        ItemBase itembase = giftTran.GetComponent<ItemBase>();
-        itembase.Init();
+        giftTran.GetComponent<ItemBase>().Init();
         giftTran.position = pos;
 
         magicGiftList.Add(giftTran);
@@ -90,8 +89,7 @@ public class MagicGiftController : MonoBehaviour
                     // z.
                     if (PlayerController.Instance.transform.position.z - 30f > itemTran.transform.position.z)
                     {
-                        ItemBase itembase = itemTran.GetComponent<ItemBase>();
-                        itembase.Reset();
+                        itemTran.GetComponent<ItemBase>().Reset();
 
                         magicGiftList.Remove(itemTran);
                         itemPool.Despawn(itemTran);

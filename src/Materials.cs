@@ -17,16 +17,16 @@ public class Materials : MonoBehaviour {
 		{
 			if (_instance == null) 
 			{
-				var t = GameObject.Find("(Singleton)"+typeof(Materials).ToString());
+				var singletonObject = GameObject.Find("(Singleton)"+typeof(Materials).ToString());
 				
-				if ( t == null)
+				if ( singletonObject == null)
 				{
-					t = new GameObject ();
-					t.name = "(Singleton)"+typeof(Materials).ToString();
-					_instance = t.AddComponent<Materials> ();
+					singletonObject = new GameObject ();
+					singletonObject.name = "(Singleton)"+typeof(Materials).ToString();
+					_instance = singletonObject.AddComponent<Materials> ();
 				}else
 				{
-					_instance = t.GetComponent<Materials>();
+					_instance = singletonObject.GetComponent<Materials>();
 				}
 			}
 			return _instance;
@@ -43,8 +43,7 @@ public class Materials : MonoBehaviour {
 	{
 		int signIndex = name.IndexOf ('#');
 		if (signIndex != -1) {
-			string baseName = name.Substring (0, name.IndexOf ('#'));
-			return baseName;
+			return name.Substring (0, name.IndexOf ('#'));
 		}
 		return null;
 	}

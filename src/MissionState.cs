@@ -117,51 +117,51 @@ public class MissionState : MonoBehaviour {
 	}
 
 	public void UpdateState(float num) {
-		float a = 0;
+		float barFill = 0;
 		float ratio;
 		
 		// The parse round-trips through a string only to floor the value; 2.7 becomes 2, and a
 		// negative value floors downward.
-		int num2 = int.Parse(Mathf.Floor(num).ToString());
+		int count = int.Parse(Mathf.Floor(num).ToString());
 		// Stars must be settled before the ratio is computed, since the ratio depends on
 		// missionAlreadyGet.
-		FinishMissionEvent(num2);
+		FinishMissionEvent(count);
 
 		if(isTimeLimitMission) {
 			if(missionAlreadyGet > 0 && missionAlreadyGet < 3){
 				// Counts down between thresholds: with steps {30, 60, 90}, stage 1 and num 40 give
-				// (30 - 40) * 0.33 / (30 - 60) = 0.11, so a = 0.11.
+				// (30 - 40) * 0.33 / (30 - 60) = 0.11, so barFill = 0.11.
 				ratio = (MissionStepCount[missionAlreadyGet - 1] - num) * 0.33f / (MissionStepCount[missionAlreadyGet - 1] - MissionStepCount[missionAlreadyGet]);
-				a = (missionAlreadyGet - 1) * 0.33f + ratio;
+				barFill = (missionAlreadyGet - 1) * 0.33f + ratio;
 			} else if(missionAlreadyGet == 3) {
-				a = 1;
+				barFill = 1;
 			} else {
-				a = 0;
+				barFill = 0;
 			}
 			
-			if(a < 0) {
-				a = 0;
+			if(barFill < 0) {
+				barFill = 0;
 			}
 		} else {
 			if(missionAlreadyGet > 0 && missionAlreadyGet < 3){
 				// With steps {10, 20, 30}, stage 1 and num 15 give (15 - 10) * 0.33 / (20 - 10) =
-				// 0.165, so a = 0.495.
+				// 0.165, so barFill = 0.495.
 				ratio = (num - MissionStepCount[missionAlreadyGet - 1]) * 0.33f / (MissionStepCount[missionAlreadyGet] - MissionStepCount[missionAlreadyGet - 1]);
-				a = missionAlreadyGet * 0.33f + ratio;
+				barFill = missionAlreadyGet * 0.33f + ratio;
 			} else {
 				// Before the first star the bar fills in proportion to the first threshold, so
 				// MissionStepCount[0] must not be zero.
-				a = num * 0.33f / MissionStepCount[0];
+				barFill = num * 0.33f / MissionStepCount[0];
 			}
-			if(a > 1 || missionAlreadyGet >= 3) {
-				a = 1;
+			if(barFill > 1 || missionAlreadyGet >= 3) {
+				barFill = 1;
 			}
 		}
 
 		if (isTimeLimitMission) {
-			CurMissionCount.text = num2.ToString();
+			CurMissionCount.text = count.ToString();
 		} else {
-			CurMissionCount.text = "X" + num2;
+			CurMissionCount.text = "X" + count;
 			// A zero count updates only the label, so the initial UpdateState(0) in Init neither
 			// spawns an icon nor moves the bar.
 			if(num == 0) {
@@ -172,9 +172,9 @@ public class MissionState : MonoBehaviour {
 			}
 		}
 
-		// The icon slides from x = -140 to x = 130; a = 0.5 puts it at x = -5.
-		Vector3 aotemanNewPos = AotemanOriPos + new Vector3((AotemanMaxPos.x - AotemanOriPos.x) * a, 0, 0);
-		Vector2 progressNewLength = new Vector2(ProgressOriLength + (ProgressMaxLength - ProgressOriLength) * a, Progress.dimensions.y);
+		// The icon slides from x = -140 to x = 130; barFill = 0.5 puts it at x = -5.
+		Vector3 aotemanNewPos = AotemanOriPos + new Vector3((AotemanMaxPos.x - AotemanOriPos.x) * barFill, 0, 0);
+		Vector2 progressNewLength = new Vector2(ProgressOriLength + (ProgressMaxLength - ProgressOriLength) * barFill, Progress.dimensions.y);
 		AotemanIcon.transform.DOLocalMove(aotemanNewPos, 0.3f);
 		DOTween.To(() => Progress.dimensions, x => Progress.dimensions = x, progressNewLength, 0.3f);
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class NewAddCoinItem : PropsBase
 {
     public Animation anim;
-    private float num;
+    private float coinAmount;
 
     public override void Init(){
         base.Init();
@@ -17,19 +17,19 @@ public class NewAddCoinItem : PropsBase
         // 40.
         if (itemType == ItemType.SilverIcon)
         {
-            num = GameData.Instance.CoinMultiple * 5f;
+            coinAmount = GameData.Instance.CoinMultiple * 5f;
             AudioManger.Instance.PlaySound(AudioManger.SoundName.GetSycee, 101);
             GameData.Instance.CollectionQianGuanCount++;
         }else if (itemType == ItemType.GoldenIcon)
         {
-            num = GameData.Instance.CoinMultiple * 20f;
+            coinAmount = GameData.Instance.CoinMultiple * 20f;
             AudioManger.Instance.PlaySound(AudioManger.SoundName.GetSycee, 101);
             GameData.Instance.CollectionQianGuanCount++;
         }
         HideObj();
-        GameData.Instance.CollectCoin += num;
+        GameData.Instance.CollectCoin += coinAmount;
         // The tip shows the coin amount truncated to int.
-        TipPoolManager.Instance.ShowTextTip(TipType.Coin, (int)num);
+        TipPoolManager.Instance.ShowTextTip(TipType.Coin, (int)coinAmount);
     }
 
     public override void PlayItemAnimation()

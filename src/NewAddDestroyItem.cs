@@ -8,7 +8,7 @@ public class NewAddDestroyItem : PropsBase
     /// <summary>
     /// 增长的药水数量
     /// </summary>
-    protected float num;
+    protected float destroyAmount;
     public Animation anim;
     public ParticleSystem particle;
     public override void Init(){
@@ -21,7 +21,7 @@ public class NewAddDestroyItem : PropsBase
         // also bumps its count and shows an effect here.
         AudioManger.Instance.PlaySound(AudioManger.SoundName.GetPower, 101);
         PlayerController.Instance.PlayGetBottleParticle();
-        num = 10;
+        destroyAmount = 10;
         GameData.Instance.AddPlayerDestroy(10f);
         TipPoolManager.Instance.ShowTextTip(TipType.Destroy, 10);
         HideObj();

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class NewAddPowerItem : PropsBase
 {
-    protected float num;
+    protected float powerAmount;
     
     public Animation anim;
     
@@ -46,11 +46,11 @@ public class NewAddPowerItem : PropsBase
             AudioManger.Instance.PlaySound(AudioManger.SoundName.RedBottle);
             PlayerController.Instance.PlayGetBottleParticle();
             
-            num = GameData.RedBottleCount;
-            MonoSingletonBase<GameData>.Instance.AddPlayerPower(num);
+            powerAmount = GameData.RedBottleCount;
+            MonoSingletonBase<GameData>.Instance.AddPlayerPower(powerAmount);
             
             // The tip shows the added power rounded to a whole number, e.g. 12.4 shows as 12.
-            TipPoolManager.Instance.ShowTextTip(TipType.AddPower, Mathf.RoundToInt(num));
+            TipPoolManager.Instance.ShowTextTip(TipType.AddPower, Mathf.RoundToInt(powerAmount));
             PlayerController.Instance.PlayGetPhysicalPowerParticle();
         }
     }

@@ -8,7 +8,7 @@ public class NewAddScoreItem : PropsBase
     /// <summary>
     /// 增长的分数量
     /// </summary>
-    private int num;
+    private int scoreAmount;
     public Animation anim;
     public ParticleSystem particle;
 
@@ -29,22 +29,22 @@ public class NewAddScoreItem : PropsBase
         // own collection counter. Score is not scaled by CoinMultiple.
         if (itemType == ItemType.PinkPackage)
         {
-            num = 100;
+            scoreAmount = 100;
             GameData.Instance.CollectionBaoBaoCount++;
         }
         else if (itemType == ItemType.Trophy)
         {
             GameData.Instance.CollectionJiangBeiCount++;
-            num = 500;
+            scoreAmount = 500;
         }
         else if (itemType == ItemType.ColorStar)
         {
             GameData.Instance.CaiXingCount++;
-            num = 200;
+            scoreAmount = 200;
         }
         AudioManger.Instance.PlaySound(AudioManger.SoundName.GetJifen, 101);
-        GameData.Instance.ScoreCount += num;
-        TipPoolManager.Instance.ShowTextTip(TipType.Score, (int)num);
+        GameData.Instance.ScoreCount += scoreAmount;
+        TipPoolManager.Instance.ShowTextTip(TipType.Score, scoreAmount);
         HideObj();
     }
 

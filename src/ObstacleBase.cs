@@ -353,13 +353,13 @@ public class ObstacleBase : ItemBase
     /// <param name="add">泄退位移，碰到墙壁时被缩短到墙壁前</param>
     private void CheckXieTuiDistance(Vector3 startPos, ref Vector3 add)
     {
-        Vector3 endPos = add;
-        float orginalMag = Vector3.Magnitude(endPos);
+        Vector3 direction = add;
+        float orginalMag = Vector3.Magnitude(direction);
 
-        endPos.Normalize();//把距离归一化
+        direction.Normalize();//把距离归一化
 
         // The ray follows the kick offset for its full length.
-        RaycastHit[] hits = Physics.RaycastAll(startPos, endPos, orginalMag);
+        RaycastHit[] hits = Physics.RaycastAll(startPos, direction, orginalMag);
         float nearestWall = float.MaxValue;
 
         foreach (var hit in hits)
@@ -372,7 +372,7 @@ public class ObstacleBase : ItemBase
                 // The offset ends 3 units short of the wall, e.g. a wall 10 away along the path
                 // gives a 7 long offset. RaycastAll does not sort hits, so the nearest wall is kept.
                 nearestWall = hit.distance;
-                add = (hit.point - transform.position - endPos * 3);
+                add = (hit.point - transform.position - direction * 3);
             }
         }
     }

@@ -13,7 +13,7 @@ public class RebornGuide : MonoBehaviour
 	public Transform Hand;
 	public Transform PointParticle;
 
-	private Sequence myQuence;
+	private Sequence handSequence;
 	private Vector3 HandPos = new Vector3(30,-45,0);
 	private Vector3 MovePos = new Vector3(51,-59,0);
 
@@ -34,10 +34,10 @@ public class RebornGuide : MonoBehaviour
 
 		// The sequence is tagged "HandQuence" so RebornOnClick can kill it by id; Yoyo loops make
 		// the hand move back and forth.
-		myQuence = DOTween.Sequence ().SetId ("HandQuence").SetLoops (int.MaxValue, LoopType.Yoyo);
-		myQuence.Append (Hand.DOLocalMove (RebornBtn.transform.localPosition + MovePos, 0.5f, false));
+		handSequence = DOTween.Sequence ().SetId ("HandQuence").SetLoops (int.MaxValue, LoopType.Yoyo);
+		handSequence.Append (Hand.DOLocalMove (RebornBtn.transform.localPosition + MovePos, 0.5f, false));
 
-		myQuence.Play ();
+		handSequence.Play ();
 	}
 
 	private void RebornOnClick()

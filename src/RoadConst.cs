@@ -204,15 +204,15 @@ public class RoadConst
     /// </summary>
     public static MainType GetMainType(string sType)
     {
-        var arrs = sType.Split('|');
-        if (arrs.Length == 1)
+        var parts = sType.Split('|');
+        if (parts.Length == 1)
             return (MainType)System.Enum.Parse(typeof(MainType), sType);
 
         // Starts from 0 so the result holds only the parsed parts.
         MainType mainType = 0;
-        for(int i = 0; i < arrs.Length; i++)
+        for(int i = 0; i < parts.Length; i++)
         {
-            mainType |= GetMainType(arrs[i]);
+            mainType |= GetMainType(parts[i]);
         }
         return mainType;
     }

@@ -15,7 +15,7 @@ public class SpaceCloudCheck : MonoBehaviour {
 
 			Transform cloudTran = PoolManager.Pools ["SpaceCloud"].Spawn ("Cloud" + GetRandomIndex ());
 			// New clouds appear at y 1000 only while isCloudEnd is false.
-			cloudTran.transform.position =  new Vector3 (0, 1000, 0);
+			cloudTran.position =  new Vector3 (0, 1000, 0);
 	
 		}
 
@@ -27,8 +27,7 @@ public class SpaceCloudCheck : MonoBehaviour {
 	/// <returns>The random index.</returns>
 	public static int  GetRandomIndex(){
 
-			int index = UnityEngine.Random.Range (1, 1);
-			return index;
+			return UnityEngine.Random.Range (1, 1);
 
 	}
 }

@@ -8,7 +8,7 @@ public class SpaceCoin : SpaceItemBase
 	/// <summary>
 	/// 随机数
 	/// </summary>
-	private float random;
+	private float startAngle;
 	/// <summary>
 	/// 是否已播放动画
 	/// </summary>
@@ -23,12 +23,12 @@ public class SpaceCoin : SpaceItemBase
 	public override void Init()
 	{
 		base.Init();
-		// Init also runs for edit mode previews; the random spin is applied only in play mode.
+		// Init also runs for edit mode previews; the startAngle spin is applied only in play mode.
 		if (Application.isPlaying) {
 			// Integer overload, giving a starting angle of 0 to 179 degrees.
-			random = Random.Range(0, 180);
+			startAngle = Random.Range(0, 180);
 			animated = false;
-			transform.rotation = Quaternion.Euler (new Vector3 (0, random, 0));
+			transform.rotation = Quaternion.Euler (new Vector3 (0, startAngle, 0));
 		}
 	}
 

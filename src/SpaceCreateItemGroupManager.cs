@@ -223,8 +223,7 @@ public class SpaceCreateItemGroupManager : MonoBehaviour {
 		// this returns 11, 12, then 1000.
 		curOrderIndex++;
 		if (curOrderIndex < levelTotalItemGroupCount) {
-			int itemGroupId = initItemGroupId + curOrderIndex;
-			return itemGroupId;
+			return initItemGroupId + curOrderIndex;
 		} 
 		return 1000;
 	}

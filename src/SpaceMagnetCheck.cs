@@ -12,7 +12,7 @@ public class SpaceMagnetCheck : MonoBehaviour
 			SpaceItemBase itemBase = col.GetComponent<SpaceItemBase> (); 
 
 			//磁铁碰到道具 执行动画
-			col.GetComponent<SpaceItemBase> ().UseAbsorbAnim (this.transform);
+			itemBase.UseAbsorbAnim (this.transform);
 		}
 	}
 }

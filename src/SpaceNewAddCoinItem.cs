@@ -3,7 +3,7 @@ using UnityEngine;
 public class SpaceNewAddCoinItem : SpaceItemBase
 {
 
-	private float num = 0f;
+	private float coinAmount = 0f;
 
 	/// <summary>
 	/// 获取道具
@@ -18,19 +18,19 @@ public class SpaceNewAddCoinItem : SpaceItemBase
 		PlayerController.Instance.PlayGetNewPropParticle();
 
 		// Value follows the object name: silver gives 5 and gold 20 times CoinMultiple, so 10 or
-		// 40 at multiple 2; any other name adds num's previous value.
+		// 40 at multiple 2; any other name adds coinAmount's previous value.
 		if (this.name == "SpaceSilverIcon") {
-			num = GameData.Instance.CoinMultiple * 5;
+			coinAmount = GameData.Instance.CoinMultiple * 5;
 
 			AudioManger.Instance.PlaySound (AudioManger.SoundName.GetSycee,101);
 			GameData.Instance.CollectionQianGuanCount +=1;
 
 		} else if (this.name == "SpaceGoldenIcon") {
-			num = GameData.Instance.CoinMultiple * 20;
+			coinAmount = GameData.Instance.CoinMultiple * 20;
 			AudioManger.Instance.PlaySound (AudioManger.SoundName.GetSycee,101);
 			GameData.Instance.CollectionQianGuanCount +=1;
 		}
 		HideItem(); 
-		GameData.Instance.CollectCoin += num;
+		GameData.Instance.CollectCoin += coinAmount;
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class SpaceNewAddScoreItem : SpaceItemBase
 {
-	private int num = 0;
+	private int scoreAmount = 0;
 
 	/// <summary>
 	/// 获取道具
@@ -19,18 +19,18 @@ public class SpaceNewAddScoreItem : SpaceItemBase
 		// Pink package 100, trophy 500, color star 200 points; the name is the pool item name set
 		// at spawn.
 		if (this.name == "SpacePinkPackage") {
-			num = 100; 
+			scoreAmount = 100; 
 			GameData.Instance.CollectionBaoBaoCount+=1;
 		} else if (this.name == "SpaceTrophy") {
 			GameData.Instance.CollectionJiangBeiCount+=1;
-			num = 500;
+			scoreAmount = 500;
 		} else if (this.name == "SpaceColorStar") {
 			GameData.Instance.CaiXingCount += 1;
-			num = 200;
+			scoreAmount = 200;
 		}
 
 		AudioManger.Instance.PlaySound (AudioManger.SoundName.GetJifen,101);
-		GameData.Instance.ScoreCount += num;
+		GameData.Instance.ScoreCount += scoreAmount;
 		HideItem();
 	}
 }

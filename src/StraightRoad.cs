@@ -104,12 +104,12 @@ public class StraightRoad : RoadBase
 	{
 		for (int i = 0; i < itemList.Count; i++)
 		{
-			Transform transform = itemList[i];
-			if (transform.GetComponent<ItemBase>() != null)
+			Transform itemTran = itemList[i];
+			if (itemTran.GetComponent<ItemBase>() != null)
 			{
-				transform.GetComponent<ItemBase>().Reset();
+				itemTran.GetComponent<ItemBase>().Reset();
 			}
-			itemPool.Despawn(transform);
+			itemPool.Despawn(itemTran);
 		}
 		itemList.Clear();
 		for (int i = 0; i < environmentList.Count; i++)
@@ -315,7 +315,6 @@ public class StraightRoad : RoadBase
 
 		if (item_middle_list.Count > 0)
 		{
-			Transform building = buildingTran.FindChild("Building");
 			SetItemParent(item_middle_list[0], parent);
 			SetItemParent(item_middle_list[1], parent);
 			item_middle_list[0].localPosition = Vector3.zero;
@@ -446,10 +445,10 @@ public class StraightRoad : RoadBase
 			PingJieEnd.gameObject.SetActive(false);
 		}
 
-		PingJie t = PingJieEnd.GetComponent<PingJie>();
-		if (t != null)
+		PingJie pingJie = PingJieEnd.GetComponent<PingJie>();
+		if (pingJie != null)
 		{
-			t.SetTargetPosition();
+			pingJie.SetTargetPosition();
 		}
 	}
 
@@ -458,21 +457,18 @@ public class StraightRoad : RoadBase
 		// Random.Range with int arguments excludes the maximum, so (1, 2) always gives 1 and only
 		// variant _1 exists.
 		int index = Random.Range(1, 2);
-		string buildingName = "OfficeBuilding_" + index;
-		return buildingName;
+		return "OfficeBuilding_" + index;
 	}
 
 	private string GetCorridorStraightBuildingName()
 	{
 		int index = Random.Range(1, 2);
-		string buildingName = "CorridorBuilding_" + index;
-		return buildingName;
+		return "CorridorBuilding_" + index;
 	}
 	private string GetElevatorStraightBuildingName()
 	{
 		int index = Random.Range(1, 2);
-		string buildingName = "ElevatorBuilding_" + index;
-		return buildingName;
+		return "ElevatorBuilding_" + index;
 	}
 
 	private void CreateWallDecorate()
@@ -553,14 +549,14 @@ public class StraightRoad : RoadBase
 		Transform dengGroup = DengGroup.FindChild("DengGroup" + index);
 		for (int i = 0; i < DengGroup.childCount; i++)
 		{
-			Transform temp = DengGroup.GetChild(i);
-			if (temp.name == dengGroup.name)
+			Transform child = DengGroup.GetChild(i);
+			if (child.name == dengGroup.name)
 			{
 				dengGroup.gameObject.SetActive(true);
 			}
 			else
 			{
-				temp.gameObject.SetActive(false);
+				child.gameObject.SetActive(false);
 			}
 		}
 		// Light group 1 is hidden whenever any secondary lane exists.
@@ -598,15 +594,13 @@ public class StraightRoad : RoadBase
 	private string GetCorridorStraightWallDecorateName()
 	{
 		int index = Random.Range(1, 6);
-		string wallDecorateName = "CorridorWallDecorate_" + index;
-		return wallDecorateName;
+		return "CorridorWallDecorate_" + index;
 	}
 
 	private string GetElevatorStraightWallDecorateName()
 	{
 		int index = Random.Range(1, 2);
-		string wallDecorateName = "ElevatorWallDecorate_" + index;
-		return wallDecorateName;
+		return "ElevatorWallDecorate_" + index;
 	}
 
 	private void CreateEnvironment()

@@ -18,7 +18,7 @@ public class UpgradeGuide : MonoBehaviour {
     Vector3 HandPos = new Vector3(30, -45, 0);
     Vector3 MovePos = new Vector3(51, -59, 0);
 
-    Sequence myQuence;
+    Sequence handSequence;
 
     public void Init()
     {
@@ -42,9 +42,9 @@ public class UpgradeGuide : MonoBehaviour {
 
         // The hand yo-yos between the HandPos and MovePos offsets from the button, 0.5 s each way.
         // The shared id lets each later step kill this loop by name.
-        myQuence = DOTween.Sequence().SetLoops(int.MaxValue, LoopType.Yoyo).SetId("HandQuence");
-        myQuence.Append(Hand.DOLocalMove(UpgradeBtn.transform.localPosition + MovePos, 0.5f));
-        myQuence.Play();
+        handSequence = DOTween.Sequence().SetLoops(int.MaxValue, LoopType.Yoyo).SetId("HandQuence");
+        handSequence.Append(Hand.DOLocalMove(UpgradeBtn.transform.localPosition + MovePos, 0.5f));
+        handSequence.Play();
     }
 
     void UpgradeOnClick()
@@ -58,9 +58,9 @@ public class UpgradeGuide : MonoBehaviour {
         PointParticle.localPosition = SecondUpgradeBtn.transform.localPosition;
 
         DOTween.Kill("HandQuence");
-        myQuence = DOTween.Sequence().SetLoops(int.MaxValue, LoopType.Yoyo).SetId("HandQuence");
-        myQuence.Append(Hand.DOLocalMove(SecondUpgradeBtn.transform.localPosition + MovePos, 0.5f));
-        myQuence.Play();
+        handSequence = DOTween.Sequence().SetLoops(int.MaxValue, LoopType.Yoyo).SetId("HandQuence");
+        handSequence.Append(Hand.DOLocalMove(SecondUpgradeBtn.transform.localPosition + MovePos, 0.5f));
+        handSequence.Play();
 
         // The background and guide layer are re-applied after the model box opens, so the guide
         // layer is the one left in force.
@@ -81,9 +81,9 @@ public class UpgradeGuide : MonoBehaviour {
         PointParticle.localPosition = BackBtn.transform.localPosition;
 
         DOTween.Kill("HandQuence");
-        myQuence = DOTween.Sequence().SetLoops(int.MaxValue, LoopType.Yoyo).SetId("HandQuence");
-        myQuence.Append(Hand.DOLocalMove(BackBtn.transform.localPosition + MovePos, 0.5f));
-        myQuence.Play();
+        handSequence = DOTween.Sequence().SetLoops(int.MaxValue, LoopType.Yoyo).SetId("HandQuence");
+        handSequence.Append(Hand.DOLocalMove(BackBtn.transform.localPosition + MovePos, 0.5f));
+        handSequence.Play();
 
         BlackBGController.Instance.ShowBlackBG(GameDialogType.UpgradeGuideBox, 0);
         MonoSingletonBase<GameEventLayerController>.Instance.SetEventLayer(GameEventLayer.GuideLayer);
