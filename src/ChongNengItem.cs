@@ -7,7 +7,7 @@ public class ChongNengItem : MonoBehaviour
     public ParticleSystem ChongNeng;
     public ParticleSystem NengLiang;
 
-    private Camera palyerCamera; //角色相机
+    private Camera playerCamera; //角色相机
     private Camera uiCamera; //UI相机
     private Vector3 endPos=new Vector3(180,-265,0);
 
@@ -17,20 +17,20 @@ public class ChongNengItem : MonoBehaviour
     /// </summary>
     public void Show(Vector3 pos)
     {
-        if (palyerCamera == null)
+        if (playerCamera == null)
         {
-            palyerCamera = Camera.main;
+            playerCamera = Camera.main;
         }
         if (uiCamera == null)
         {
             // Looked up once by name and cached, so an object named "UICamera" must exist.
             uiCamera = GameObject.Find("UICamera").GetComponent<Camera>();
         }
-        Vector3 cameraPos = palyerCamera.WorldToScreenPoint(pos);
-        cameraPos.z = 0;
-        Vector3 vec = uiCamera.ScreenToWorldPoint(cameraPos);
-        vec.z = 0;
-        transform.position = vec;
+        Vector3 screenPos = playerCamera.WorldToScreenPoint(pos);
+        screenPos.z = 0;
+        Vector3 uiPos = uiCamera.ScreenToWorldPoint(screenPos);
+        uiPos.z = 0;
+        transform.position = uiPos;
         StartCoroutine(Effect());
     }
 

@@ -6,8 +6,8 @@ public class CollectEffect : MonoBehaviour
 {
     private Vector3 startPos;
     public Bezier myBezier;
-    private float value1;
-    private float value2;
+    private float controlX;
+    private float controlY;
 
 
     private Vector3 endPos = new Vector3(105, 349, 0); //货币终点
@@ -83,17 +83,16 @@ public class CollectEffect : MonoBehaviour
         }
 
         // The int overload gives whole numbers from -80 to 79. Both control points are equal,
-        // bending the curve toward (value1, -20).
-        value1 = Random.Range(-80, 80);
-        value2 = -20;
+        // bending the curve toward (controlX, -20).
+        controlX = Random.Range(-80, 80);
+        controlY = -20;
 
-        myBezier = new Bezier(startPos, new Vector3(value1, value2, 0), new Vector3(value1, value2, 0), endPos);
+        myBezier = new Bezier(startPos, new Vector3(controlX, controlY, 0), new Vector3(controlX, controlY, 0), endPos);
 
         // Runs for 50 frames with t from 0.02 to 1.0, so it ends exactly on endPos.
         for (int i = 1; i <= 50; i++)
         {
-            Vector3 vec = myBezier.GetPointAtTime((float)(i * 0.02));
-            transform.position = vec;
+            transform.position = myBezier.GetPointAtTime((float)(i * 0.02));
             yield return 0;
         }
         CollectEffectManager.Instance.Recycle(transform);

@@ -206,17 +206,17 @@ public class CreateRoadManage : MonoSingletonBase<CreateRoadManage>
 
         //设置offset
 
-        Vector3 temp1 = RoadTran.localPosition;
+        Vector3 basePos = RoadTran.localPosition;
 
         // Height is added only to this segment's position. NextRoadPos is not raised, so the next
         // segment starts at base height.
-        RoadTran.localPosition = new Vector3(temp1.x, temp1.y + height, temp1.z);
+        RoadTran.localPosition = new Vector3(basePos.x, basePos.y + height, basePos.z);
 
-        Vector3 temp = RoadTran.localPosition;
+        Vector3 roadPos = RoadTran.localPosition;
 
         // This is computed after the height offset, so the respawn point includes both height and
         // lane centring.
-        RoadTran.GetComponent<RoadBase>().rebornPos = new Vector3(temp.x + TurnCenterX, temp.y, temp.z);
+        RoadTran.GetComponent<RoadBase>().rebornPos = new Vector3(roadPos.x + TurnCenterX, roadPos.y, roadPos.z);
 
         RoadList.Add(RoadTran);
 

@@ -32,7 +32,7 @@ public class GameData : MonoSingletonBase<GameData>
     /// <summary>
     /// Each component equals float.MaxValue.
     /// </summary>
-    public static Vector3 Vector3MaxValue = new Vector3(3.4028234663852886E+38f, 3.4028234663852886E+38f, 3.4028234663852886E+38f);
+    public static Vector3 Vector3MaxValue = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
     public bool IsAppearLiBao;
     /// <summary>
     /// 角色方格状态变换事件

@@ -130,7 +130,7 @@ public class GameModelBox : MonoBehaviour
 		CenterPartTran.localPosition = new Vector3(400, -180, 0);
 		CenterPartTran.DOLocalMove(new Vector3(0, -180, 0), playTime).SetEase(Ease.OutElastic);
 
-		BottomPartTran.localPosition = new Vector4(0, -1000, 0);
+		BottomPartTran.localPosition = new Vector3(0, -1000, 0);
 		// The animation loop starts only after the bottom panel lands.
 		BottomPartTran.DOLocalMove(Vector3.zero, playTime).SetEase(Ease.OutElastic).OnComplete(PlayModelAnim);
 

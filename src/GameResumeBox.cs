@@ -31,7 +31,7 @@ public class GameResumeBox : MonoBehaviour
 		{
 			this.NumberText.SetSprite(number.ToString());
 			this.NumberText.transform.localScale = new Vector3(1.6f, 1.6f, 1.6f);
-			this.NumberText.transform.DOScale(Vector3.one, 0.2f).From<Tweener>();
+			this.NumberText.transform.DOScale(Vector3.one, 0.2f).From();
 			yield return new WaitForSeconds(0.2f);
 			AudioManger.Instance.PlaySound(AudioManger.SoundName.CountDown, AudioManger.PlayType.PlayBuildIn);
 			yield return new WaitForSeconds(0.6f);

@@ -36,11 +36,11 @@ public class GameShopBox : MonoBehaviour
 			this.ShopItemTran.name = "Item" + i;
 			if (i < 4)
 			{
-				this.ShopItemTran.localPosition = new Vector3((float)(131 * (i - 2)), 55f, 0f);
+				this.ShopItemTran.localPosition = new Vector3(131 * (i - 2), 55f, 0f);
 			}
 			else
 			{
-				this.ShopItemTran.localPosition = new Vector3((float)(131 * (i - 5)), -195f, 0f);
+				this.ShopItemTran.localPosition = new Vector3(131 * (i - 5), -195f, 0f);
 			}
 			this.ShopItemScript = this.ShopItemTran.GetComponent<GameShopItem>();
 			this.ShopItemScript.ItemId = i;
@@ -66,7 +66,7 @@ public class GameShopBox : MonoBehaviour
 		GameBackClickManage.Instance.PreType = this.preBoxType;
 		BlackBGController.Instance.HideBlackBG(GameDialogType.GameShopBox, 0f);
 		MonoSingletonBase<GameEventLayerController>.Instance.SetEventLayer(GameEventLayer.SecondDialog);
-		this.transform.DOMove(-this.hidePos, this.playTime, false).SetEase(Ease.InOutBack).OnComplete(new TweenCallback(this.HideCallBack));
+		this.transform.DOMove(-this.hidePos, this.playTime, false).SetEase(Ease.InOutBack).OnComplete(this.HideCallBack);
 	}
 
 	public void Back()

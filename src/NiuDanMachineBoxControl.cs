@@ -213,7 +213,7 @@ public class NiuDanMachineBoxControl : UIBoxBase {
 		RewardParticle.Play();
 
 		// Starts from zero scale so the icon grows to full size over playTime.
-		NiuDanRewardTran.localScale = Vector3.zero; ;
+		NiuDanRewardTran.localScale = Vector3.zero;
 		NiuDanRewardTran.DOScale(Vector3.one, playTime);
 	}
 	

@@ -51,9 +51,9 @@ public class PlayerData : SingletonBase<PlayerData>
         {
             // On a first run the encrypted defaults are written at once, so the file exists even
             // if SaveData is never called.
-            var text = Resources.Load("Data/" + DataFileName) as TextAsset;
+            var textAsset = Resources.Load("Data/" + DataFileName) as TextAsset;
 
-            jsonString = text.text;
+            jsonString = textAsset.text;
             //将数据写入文件中
             FileTool.createORwriteFile(DataFileName, DesCode.EncryptDES(jsonString, DesCode.PassWord));
             miniJsonData = Json.Deserialize(jsonString) as Dictionary<string, object>;
@@ -108,12 +108,12 @@ public class PlayerData : SingletonBase<PlayerData>
         catch
         {
             // Only a missing second-level key is backfilled. If the live data lacks the whole
-            // keyName section, itemDic is null and so is item3Dic, and the catch block itself
+            // keyName section, itemDic is null and so is liveItemDic, and the catch block itself
             // throws.
-            var item2Dic = miniOriginalFileJsonData[keyName] as Dictionary<string, object>;
-            value = item2Dic[secondKeyName];
-            var item3Dic = miniJsonData[keyName] as Dictionary<string, object>;
-            item3Dic[secondKeyName] = value;
+            var defaultItemDic = miniOriginalFileJsonData[keyName] as Dictionary<string, object>;
+            value = defaultItemDic[secondKeyName];
+            var liveItemDic = miniJsonData[keyName] as Dictionary<string, object>;
+            liveItemDic[secondKeyName] = value;
         }
        
         return value;
@@ -699,16 +699,16 @@ public class PlayerData : SingletonBase<PlayerData>
         {
             return true;
         }
-        bool flag = true;
+        bool canGetGift = true;
         for (int i = 0; i < stateArray.Length; i++)
         {
             if (stateArray[i] == level)
             {
-                flag = false;
+                canGetGift = false;
                 break;
             }
         }
-        return flag;
+        return canGetGift;
     }
 
     /// <summary>
@@ -816,32 +816,32 @@ public class PlayerData : SingletonBase<PlayerData>
     /// </summary>
     public string GetPlayerSkillNameByModelId(int modelId)
     {
-        string str = string.Empty;
+        string skillName = string.Empty;
         switch (modelId / 100)
         {
             case 1:
-                str = "XuZhiYi";
+                skillName = "XuZhiYi";
                 break;
             case 2:
-                str = "ZhangXiaoJiao";
+                skillName = "ZhangXiaoJiao";
                 break;
             case 3:
-                str = "LanFei";
+                skillName = "LanFei";
                 break;
             case 4:
-                str = "AiMa";
+                skillName = "AiMa";
                 break;
             case 5:
-                str = "XiaoBai";
+                skillName = "XiaoBai";
                 break;
             case 6:
-                str = "DuoDuo";
+                skillName = "DuoDuo";
                 break;
             case 7:
-                str = "DuXiaoLa";
+                skillName = "DuXiaoLa";
                 break;
         }
-        return str;
+        return skillName;
     }
 
     public int GetSignInTimes()
@@ -1115,9 +1115,7 @@ public class PlayerData : SingletonBase<PlayerData>
     }
     public int[] GetTotalAlreadyGet()
     {
-        var _data = ConvertTool.StringToAnyTypeArray<int>(GetProperty("Achievement", "CurTotalStateAlreadyGet").ToString(), '|');
-        
-        return _data;
+        return ConvertTool.StringToAnyTypeArray<int>(GetProperty("Achievement", "CurTotalStateAlreadyGet").ToString(), '|');
     }
 
     public void SetTotalAlreadyGet(int[] state)
@@ -1160,9 +1158,7 @@ public class PlayerData : SingletonBase<PlayerData>
 
     public int[] GetTotalAlreadyGetNoRemove()
     {
-        var _data = ConvertTool.StringToAnyTypeArray<int>(GetProperty("Achievement", "TotalAlreadyGetNoRemove").ToString(), '|');
-
-        return _data;
+        return ConvertTool.StringToAnyTypeArray<int>(GetProperty("Achievement", "TotalAlreadyGetNoRemove").ToString(), '|');
     }
     public void AddTotalAlreadyGet(int id)
     {
@@ -1194,14 +1190,14 @@ public class PlayerData : SingletonBase<PlayerData>
             // Once the award is claimed, progress for the current overall type is cleared and a
             // new set of that same type is created. TotalDaRen keeps its progress and creates
             // nothing.
-            AchievementCheckType tps = (AchievementCheckType)GetCurTotalAchieveType();
-            if(tps ==AchievementCheckType.TotalDaRen)
+            AchievementCheckType totalType = (AchievementCheckType)GetCurTotalAchieveType();
+            if(totalType ==AchievementCheckType.TotalDaRen)
                 return;
           
             // Null stores an empty string, which is how progress is cleared before the new set is
             // built.
             SetCurTotalAchievementState(null);
-            MonoSingletonBase<AchievementCheckManage>.Instance.CreateTotalAchievement(tps);
+            MonoSingletonBase<AchievementCheckManage>.Instance.CreateTotalAchievement(totalType);
         }
     }
 
@@ -1277,9 +1273,9 @@ public class PlayerData : SingletonBase<PlayerData>
         return GetProperty("PlatformType").ToString();
     }
 
-    public void SetPlatformType(string var)
+    public void SetPlatformType(string platformType)
     {
-        SetProperty("PlatformType", var);
+        SetProperty("PlatformType", platformType);
     }
 
     public string GetChannelType()
@@ -1287,9 +1283,9 @@ public class PlayerData : SingletonBase<PlayerData>
         return GetProperty("ChannelType").ToString();
     }
 
-    public void SetChannelType(string var)
+    public void SetChannelType(string channelType)
     {
-        SetProperty("ChannelType", var);
+        SetProperty("ChannelType", channelType);
     }
 
 

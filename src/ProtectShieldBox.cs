@@ -38,11 +38,11 @@ public class ProtectShieldBox : MonoBehaviour
         this.transform.localPosition = Vector3.one;
         if (QualitySetting.IsHighQuality)
         {
-            this.transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutElastic); ;
+            this.transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutElastic);
         }
         else
         {
-            this.transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutBack); ;
+            this.transform.DOScale(Vector3.one, playTime).SetEase(Ease.OutBack);
         }
         GameBackClickManage.Instance.PreType = GameBackClickManage.Instance.CurType;
         GameBackClickManage.Instance.CurType = GameDialogType.GameProtectShieldBox;
@@ -69,7 +69,7 @@ public class ProtectShieldBox : MonoBehaviour
         playTime = 0.3f;
         // Kills the running show tween so that it does not fight the hide move.
         DOTween.Kill(this.transform);
-        this.transform.DOLocalMove(-hidePos, playTime).SetEase(Ease.InOutBack).OnComplete(HideCallBack); ;
+        this.transform.DOLocalMove(-hidePos, playTime).SetEase(Ease.InOutBack).OnComplete(HideCallBack);
         GameData.Instance.IsPause = false;
     }
 
@@ -85,7 +85,7 @@ public class ProtectShieldBox : MonoBehaviour
         }
         else
         {
-            TipText.text = PayTipsData.Instance.GetTipText((int)PayItemType.ProtectShield); ;
+            TipText.text = PayTipsData.Instance.GetTipText((int)PayItemType.ProtectShield);
             BuyText.text = PayTipsData.Instance.GetBuyText((int)PayItemType.ProtectShield);
         }
 

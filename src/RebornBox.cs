@@ -152,8 +152,8 @@ public class RebornBox : MonoBehaviour
 			float cost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.Reborn), System.Globalization.CultureInfo.InvariantCulture);
 			BuyText.text = PayJsonData.Instance.GetButtonText (PayJsonType.Reborn, cost);
 		} else {
-			TipText.text = PayTipsData.Instance.GetTipText (13);
-			BuyText.text = PayTipsData.Instance.GetBuyText (13);
+			TipText.text = PayTipsData.Instance.GetTipText ((int)PayItemType.Reborn);
+			BuyText.text = PayTipsData.Instance.GetBuyText ((int)PayItemType.Reborn);
 		}
 
 		// A free revive overrides both pay texts, whichever branch ran above.

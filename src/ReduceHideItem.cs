@@ -11,10 +11,10 @@ public class ReduceHideItem : MonoBehaviour
 		if (col.CompareTag("Item"))
 		{
 			// A collider tagged Item without an ObstacleBase is ignored.
-			ObstacleBase component = col.GetComponent<ObstacleBase>();
-			if (component != null && !ItemBaseConst.CannotChangeItems.Contains(component.name) && !ItemBaseConst.CannotChangeItemTypes.Contains(component.itemType))
+			ObstacleBase obstacle = col.GetComponent<ObstacleBase>();
+			if (obstacle != null && !ItemBaseConst.CannotChangeItems.Contains(obstacle.name) && !ItemBaseConst.CannotChangeItemTypes.Contains(obstacle.itemType))
 			{
-				component.GetItem();
+				obstacle.GetItem();
 			}
 		}
 	}

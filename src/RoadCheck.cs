@@ -13,29 +13,29 @@ public class RoadCheck : MonoBehaviour
 	{
 		if (col.CompareTag("LeaveRoadCollider"))
 		{
-			RoadBase component = col.transform.parent.GetComponent<RoadBase>();
+			RoadBase leftRoad = col.transform.parent.GetComponent<RoadBase>();
 			// hasLeave and hasEnter make each segment count only once, even if its collider
 			// triggers again.
-			if (!component.hasLeave)
+			if (!leftRoad.hasLeave)
 			{
-				component.hasLeave = true;
+				leftRoad.hasLeave = true;
 				exitTransfroms.Add(col.transform.parent);
 				// Recycling lags one segment behind. When the second exit is recorded, the oldest
 				// segment is removed, so the segment just left stays in the scene.
 				if (exitTransfroms.Count >= 2)
 				{
-					Transform val = exitTransfroms[0];
+					Transform oldestRoad = exitTransfroms[0];
 					exitTransfroms.RemoveAt(0);
-					MonoSingletonBase<CreateRoadManage>.Instance.CheckAndRemoveRoad(val);
+					MonoSingletonBase<CreateRoadManage>.Instance.CheckAndRemoveRoad(oldestRoad);
 				}
 			}
 		}
 		if (col.CompareTag("EnterRoadCollider"))
 		{
-			RoadBase component2 = col.transform.parent.GetComponent<RoadBase>();
-			if (!component2.hasEnter)
+			RoadBase enteredRoad = col.transform.parent.GetComponent<RoadBase>();
+			if (!enteredRoad.hasEnter)
 			{
-				component2.hasEnter = true;
+				enteredRoad.hasEnter = true;
 				// Each entered segment pays off one RoadEachLength of the item group budget before
 				// the next random group is created.
 				MonoSingletonBase<CreateItemGroupManage>.Instance.itemGroupLengthCount -= RoadConst.RoadEachLength;
