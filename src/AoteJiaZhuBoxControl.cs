@@ -42,7 +42,7 @@ public class AoteJiaZhuBoxControl : UIBoxBase
 	{
 		Instance = this;
 		InitAotemanItem();
-        TitleText.text = PayTipsData.Instance.GetName(3);
+        TitleText.text = PayTipsData.Instance.GetName((int)PayItemType.PlayerGift);
 	}
 	
 	public override void Show()
@@ -112,13 +112,13 @@ public class AoteJiaZhuBoxControl : UIBoxBase
 			PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.AoteFamily, closeSprite);
 			// The cost string must parse as a float, or float.Parse throws before the button text
 			// is set.
-			float tmp = float.Parse(PayTipsData.Instance.GetCost(PayItemType.PlayerGift), System.Globalization.CultureInfo.InvariantCulture);
-			PayBtText.text = PayJsonData.Instance.GetButtonText(PayJsonType.AoteFamily, tmp);
+			float cost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.PlayerGift), System.Globalization.CultureInfo.InvariantCulture);
+			PayBtText.text = PayJsonData.Instance.GetButtonText(PayJsonType.AoteFamily, cost);
 		}
 		else
 		{
-			TipText.text = PayTipsData.Instance.GetTipText(3);
-	        PayBtText.text = PayTipsData.Instance.GetBuyText(3);
+			TipText.text = PayTipsData.Instance.GetTipText((int)PayItemType.PlayerGift);
+	        PayBtText.text = PayTipsData.Instance.GetBuyText((int)PayItemType.PlayerGift);
 		}
 		
 		if(PlatformSetting.Instance.ShowCancelBtn)

@@ -69,11 +69,11 @@ public class ComplainBoxControl : UIBoxBase
 	void ComplainBtOnClick()
 	{
         AudioManger.Instance.PlaySound(AudioManger.SoundName.ButtonClick);
-		string tmp = "tel:" + PlatformSetting.Instance.TelephoneNumber;
+		string telUrl = "tel:" + PlatformSetting.Instance.TelephoneNumber;
 		
 		// The tel: scheme hands the number to the platform dialler; the dialog closes straight
 		// after.
-		Application.OpenURL(tmp);
+		Application.OpenURL(telUrl);
 		
 		Hide();
 	}

@@ -59,13 +59,13 @@ public class DoubleCoinBox : UIBoxBase
 		{
 			PayJsonDataHelperMethod.SetHintText(PayJsonType.DoubleCoin, TipText);
 			PayJsonDataHelperMethod.SetCloseBtnSprite(PayJsonType.DoubleCoin, CloseSprte);
-			float tmp = float.Parse(PayTipsData.Instance.GetCost(PayItemType.DoubleCoin), System.Globalization.CultureInfo.InvariantCulture);
-			BuyText.text = PayJsonData.Instance.GetButtonText(PayJsonType.DoubleCoin, tmp);
+			float cost = float.Parse(PayTipsData.Instance.GetCost(PayItemType.DoubleCoin), System.Globalization.CultureInfo.InvariantCulture);
+			BuyText.text = PayJsonData.Instance.GetButtonText(PayJsonType.DoubleCoin, cost);
 		}
 		else
 		{
-			TipText.text = PayTipsData.Instance.GetTipText(4);
-			BuyText.text = PayTipsData.Instance.GetBuyText(4);
+			TipText.text = PayTipsData.Instance.GetTipText((int)PayItemType.DoubleCoin);
+			BuyText.text = PayTipsData.Instance.GetBuyText((int)PayItemType.DoubleCoin);
 		}
 		
 		if(PlatformSetting.Instance.ShowCancelBtn)

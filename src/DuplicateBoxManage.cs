@@ -170,17 +170,17 @@ public class DuplicateBoxManage : UIBoxBase
     /// </summary>
     bool IsLockState()
     {
-        bool flag = false;
+        bool isLocked = false;
         for (int i = 0,length = LockLevelData.Instance.GetDataRow(); i < length; i++) {
             int afterLevel = LockLevelData.Instance.GetLevel(i + 1);
             if(currenChallengeLevel == (afterLevel - 1)){
                 if(SingletonBase<PlayerData>.Instance.GetLockLevelState(i)){
-                    flag = true;
+                    isLocked = true;
                     break;
                 }
             }
         }
-        return flag;
+        return isLocked;
     }
 
     public void SetDoubleCoinText()
@@ -339,14 +339,14 @@ public class DuplicateBoxManage : UIBoxBase
 
         // Whole seconds since the last recovery point; ticks are 100 ns, so ten million ticks make
         // one second.
-        long tick = SystemTicksToSecond(System.DateTime.Now.Ticks - SingletonBase<PlayerData>.Instance.GetStrengthRecoverLT());
+        long elapsedSeconds = SystemTicksToSecond(System.DateTime.Now.Ticks - SingletonBase<PlayerData>.Instance.GetStrengthRecoverLT());
 
         // Grants one point per full interval while offline, capped at maxStrength. The leftover
         // seconds are kept by moving the recovery point back, e.g. 4000 s elapsed with a 1800 s
         // interval gives 2 points and 400 s carried over.
-        if(tick > recoveInterval){
-            long strengthCount = tick / recoveInterval;
-            int countDownTime = (int)(tick % recoveInterval);
+        if(elapsedSeconds > recoveInterval){
+            long strengthCount = elapsedSeconds / recoveInterval;
+            int leftoverSeconds = (int)(elapsedSeconds % recoveInterval);
             if(curStrengthCount < maxStrength){
                 if(curStrengthCount + strengthCount*addStrength > maxStrength){
                     SingletonBase<PlayerData>.Instance.SetItemNum(PlayerData.ItemType.Strength, maxStrength);
@@ -354,11 +354,11 @@ public class DuplicateBoxManage : UIBoxBase
                     SingletonBase<PlayerData>.Instance.AddItemNum(PlayerData.ItemType.Strength, (int)(strengthCount*addStrength));
                 }
             }
-            long newTicks = System.DateTime.Now.Ticks - SystemSecondToTicks(countDownTime);
+            long newTicks = System.DateTime.Now.Ticks - SystemSecondToTicks(leftoverSeconds);
             SingletonBase<PlayerData>.Instance.SetStrengthRecoverLT(newTicks);
-            intRecoverCountDown = recoveInterval - countDownTime;
+            intRecoverCountDown = recoveInterval - leftoverSeconds;
         }else{
-            intRecoverCountDown = recoveInterval - (int)tick;
+            intRecoverCountDown = recoveInterval - (int)elapsedSeconds;
         }
         
         StartCoroutine(StrengthRecoverCountDown());

@@ -13,7 +13,7 @@ public class DuplicateItem : MonoBehaviour
     public GameObject grayLoveSprite;
     public BoxCollider loveBtnBoxCollider;
 
-    DuplicateBoxManage itemData;
+    DuplicateBoxManage duplicateBox;
     int levelId;
     int useStrength;
 
@@ -21,9 +21,9 @@ public class DuplicateItem : MonoBehaviour
     /// levelId is one-based. starCount selects the children Star0..Star2, so values above 3 light
     /// all three and 0 or less light none.
     /// </summary>
-    public void Init(DuplicateBoxManage itemData, int levelId, int starCount)
+    public void Init(DuplicateBoxManage duplicateBox, int levelId, int starCount)
     {
-        this.itemData = itemData;
+        this.duplicateBox = duplicateBox;
         this.levelId = levelId;
         useStrength = LevelData.Instance.GetUseStrength(levelId);
         levelText.text = "" + levelId;

@@ -195,10 +195,10 @@ public class GiftBox : UIBoxBase
 
             case GiftType.StrengthGift:
 
-                PlayerData.ItemType strengthTemType = RewardData.Instance.GetItemType(rewardIdArr[0]);
+                PlayerData.ItemType strengthItemType = RewardData.Instance.GetItemType(rewardIdArr[0]);
                 string strengthIconName = iconNameArr[0];
                 int strengthItemCount = rewardCountArr[0];
-                ItemContainer.FindChild("GiftItem" + 0).GetComponent<GiftItemData>().Init(strengthTemType, strengthIconName, strengthItemCount);
+                ItemContainer.FindChild("GiftItem" + 0).GetComponent<GiftItemData>().Init(strengthItemType, strengthIconName, strengthItemCount);
 
                 SetBoxSize(1);
 
@@ -418,14 +418,14 @@ public class GiftBox : UIBoxBase
 
         for (int i = 0; i < itemCount; i++)
         {
-            Transform FindChild = ItemContainer.FindChild("GiftItem" + i);
-            FindChild.gameObject.SetActive(true);
-            FindChild.localPosition = new Vector3(StartOffset + i * itemOffset, 0, 0);
+            Transform giftItemTran = ItemContainer.FindChild("GiftItem" + i);
+            giftItemTran.gameObject.SetActive(true);
+            giftItemTran.localPosition = new Vector3(StartOffset + i * itemOffset, 0, 0);
         }
         for (int i = itemCount; i < 4; i++)
         {
-            Transform FindChild = ItemContainer.FindChild("GiftItem" + i);
-            FindChild.gameObject.SetActive(false);
+            Transform giftItemTran = ItemContainer.FindChild("GiftItem" + i);
+            giftItemTran.gameObject.SetActive(false);
         }
     }
 

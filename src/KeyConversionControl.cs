@@ -81,21 +81,21 @@ public class KeyConversionControl : UIBoxBase
         for (int i = 1; i <= awardCount; i++)
         {
             //创建
-            GameObject findGo=(Object.Instantiate(AwardItemObj) as GameObject);
-            findGo.transform.parent = RewardListTran;
-            findGo.transform.localScale = Vector3.one;
-            findGo.transform.localPosition = new Vector3((i - 1) * 120 + firstItemPosX, 0, 0);
+            GameObject awardItemGo=(Object.Instantiate(AwardItemObj) as GameObject);
+            awardItemGo.transform.parent = RewardListTran;
+            awardItemGo.transform.localScale = Vector3.one;
+            awardItemGo.transform.localPosition = new Vector3((i - 1) * 120 + firstItemPosX, 0, 0);
 
             int rewardId = ExchangeCodeRewardData.Instance.GetRewardId(i);
             int rewardCount = ExchangeCodeRewardData.Instance.GetRewardCount(i);
             string rewardIconName = RewardData.Instance.GetIconName(rewardId);
             PlayerData.ItemType itemType = RewardData.Instance.GetItemType(rewardId);
 
-            AwardItem TempAwardItem = findGo.GetComponent<AwardItem>();
-            TempAwardItem.SetItemType(itemType);
-            TempAwardItem.SetIconSprite(rewardIconName);
-            TempAwardItem.SetRewardCount(rewardCount);
-            TempAwardItem.ShowParticleEffect();
+            AwardItem awardItem = awardItemGo.GetComponent<AwardItem>();
+            awardItem.SetItemType(itemType);
+            awardItem.SetIconSprite(rewardIconName);
+            awardItem.SetRewardCount(rewardCount);
+            awardItem.ShowParticleEffect();
 
             // Both lists run in parallel: entry i of each describes the same reward. SureBtOnClick
             // reads them to grant the items.

@@ -135,10 +135,10 @@ public class LevelInfoBoxControl : UIBoxBase
         // The target string has the form "icon:before|after". The description puts the third
         // target count between the two parts, so counts {10,20,30} with "Get |m" give "Get 30m".
         // This needs at least 3 counts.
-        string[] temp = TargetStr.Split(':');
-        string[] desc = temp[1].Split('|');
+        string[] targetParts = TargetStr.Split(':');
+        string[] desc = targetParts[1].Split('|');
         int[] TargetCount = LevelData.Instance.GetLevelTargetCountArr(curLevel);//目标个数
-        TargetIcon.SetSprite(temp[0]);//目标图片
+        TargetIcon.SetSprite(targetParts[0]);//目标图片
         Desc.text = desc[0] + TargetCount[2] + desc[1];//目标描述
         for (int i = 0; i < TargetCount.Length; i++)//目标个数
         {

@@ -15,15 +15,15 @@ public class LevelInfoSkillItemData : MonoBehaviour
 	public tk2dTextMesh CostCountText;
 	public GameObject SelectSprite;
 
-	private LevelInfoBoxControl levelData;
+	private LevelInfoBoxControl levelInfoBox;
 	private PlayerData.ItemType itemType;
 	private PlayerData.ItemType costType;
 	private int costCount;
 	private bool isOpen;
 
-	public void SetLevelData(LevelInfoBoxControl levelData)
+	public void SetLevelData(LevelInfoBoxControl levelInfoBox)
 	{
-		this.levelData = levelData;
+		this.levelInfoBox = levelInfoBox;
 	}
 
 	public void SetDescName(string name)
@@ -128,17 +128,17 @@ public class LevelInfoSkillItemData : MonoBehaviour
 	private int GetUseCount()
 	{
 		if (costType == PlayerData.ItemType.Coin)
-			return levelData.UseCoinCount;
+			return levelInfoBox.UseCoinCount;
 		if (costType == PlayerData.ItemType.Jewel)
-			return levelData.UseJewelCount;
+			return levelInfoBox.UseJewelCount;
 		return 0;
 	}
 
 	private void AddUseCount(int count)
 	{
 		if (costType == PlayerData.ItemType.Coin)
-			levelData.UseCoinCount += count;
+			levelInfoBox.UseCoinCount += count;
 		else if (costType == PlayerData.ItemType.Jewel)
-			levelData.UseJewelCount += count;
+			levelInfoBox.UseJewelCount += count;
 	}
 }

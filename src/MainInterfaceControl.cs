@@ -77,7 +77,7 @@ public class MainInterfaceControl : UIBoxBase
 
         // Spin count is the Score item divided by 8888 with integer division, so 20000 score gives
         // 2 spins and anything below 8888 gives 0, which hides the badge.
-        TotalTurnNum = SingletonBase<PlayerData>.Instance.GetItemNum (PlayerData.ItemType.Score) / 8888;
+        TotalTurnNum = SingletonBase<PlayerData>.Instance.GetItemNum (PlayerData.ItemType.Score) / NiuDanMachineBoxControl.useScore;
     }
 
     private void ShowLoveEffect()
@@ -141,11 +141,11 @@ public class MainInterfaceControl : UIBoxBase
         ShowTotalConverCount ();
         // Same 8888 score-per-spin rule as in Show; setting TotalTurnNum also refreshes the badge
         // through its setter.
-        TotalTurnNum = SingletonBase<PlayerData>.Instance.GetItemNum (PlayerData.ItemType.Score) / 8888;
-        // Random.Range with int arguments excludes the upper bound, so i is 1 to 7 and the sound
+        TotalTurnNum = SingletonBase<PlayerData>.Instance.GetItemNum (PlayerData.ItemType.Score) / NiuDanMachineBoxControl.useScore;
+        // Random.Range with int arguments excludes the upper bound, so voiceIndex is 1 to 7 and the sound
         // id is 101, 201 ... 701.
-        int i = UnityEngine.Random.Range(1,8);
-        AudioManger.Instance.PlaySound(AudioManger.SoundName.StartGame, i*100 + 1);
+        int voiceIndex = UnityEngine.Random.Range(1,8);
+        AudioManger.Instance.PlaySound(AudioManger.SoundName.StartGame, voiceIndex*100 + 1);
         // Background music is held back 4.9 seconds so it starts after the intro voice has had
         // time to play.
         Invoke ("DelayPlayBGMusic", 4.9f);
