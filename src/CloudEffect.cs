@@ -19,12 +19,12 @@ public class CloudEffect : MonoBehaviour
 		transform.Translate(Vector3.right * 10 * Time.deltaTime);
         for (int i = 0; i < transform.childCount; i++)
         {
-            Transform tgt = transform.GetChild(i);
+            Transform cloud = transform.GetChild(i);
             // A child whose world x passes 480 is moved back 800 local units, so clouds wrap
             // around endlessly; this assumes no scaling on the parent.
-            if (tgt.position.x > 480)
+            if (cloud.position.x > 480)
             {
-                tgt.localPosition -= new Vector3(800, 0, 0);
+                cloud.localPosition -= new Vector3(800, 0, 0);
             }
         }
     }

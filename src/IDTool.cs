@@ -7,9 +7,9 @@ public class IDTool {
 		return modelId % 100;
 	}
 
-	public static int GetModleKind(int modeId)
+	public static int GetModleKind(int modelId)
 	{
-		return modeId / 100;
+		return modelId / 100;
 	}
 
 	public static int GetHPStep(float hp)

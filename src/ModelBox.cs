@@ -123,24 +123,24 @@ public class ModelBox : UIBoxBase
 
     public void ShowGiftContent()
     {        
-        var isShowThreeHeNyLibao = PlayerData.Instance.GetShowPlayerGiftState();
-        var isShowNewPlayerLibao = PlayerData.Instance.GetNewPlayerGiftState();
+        var playerGiftState = PlayerData.Instance.GetShowPlayerGiftState();
+        var newPlayerGiftState = PlayerData.Instance.GetNewPlayerGiftState();
         // Both flags false means neither gift is claimed, so both buttons show side by side. When
         // only one is unclaimed, it moves to the right slot at x = 85.
-        if (!isShowThreeHeNyLibao && !isShowNewPlayerLibao)
+        if (!playerGiftState && !newPlayerGiftState)
         {
             OneKeyDuoDuo.transform.localPosition = new Vector3(-10, 270, 0);
             NewplayerGift.transform.localPosition = new Vector3(85, 270, 0);
             OneKeyDuoDuo.SetActive(true);
             NewplayerGift.SetActive(true);
         }
-        else if (!isShowThreeHeNyLibao && isShowNewPlayerLibao)
+        else if (!playerGiftState && newPlayerGiftState)
         {
             OneKeyDuoDuo.transform.localPosition = new Vector3(85, 270, 0);
             OneKeyDuoDuo.SetActive(true);
             NewplayerGift.SetActive(false);
         }
-        else if (!isShowNewPlayerLibao && isShowThreeHeNyLibao)
+        else if (!newPlayerGiftState && playerGiftState)
         {
             NewplayerGift.transform.localPosition = new Vector3(85, 270, 0);
             NewplayerGift.SetActive(true);
@@ -543,8 +543,7 @@ public class ModelBox : UIBoxBase
         RightPartTran.localPosition = new Vector3(400, 0, 0);
         TopLeftPartTran.localPosition = new Vector3(-400, 0, 0);
         LeftPartTran.localPosition = new Vector3(-400, 0, 0);
-        // A Vector4 turns into a Vector3 without its w, so this is (0, -1000, 0).
-        BottomPartTran.localPosition = new Vector4(0, -1000, 0);
+        BottomPartTran.localPosition = new Vector3(0, -1000, 0);
         // Panels start off-screen to the sides and below, then spring back to their places at
         // zero.
         TopRightPartTran.DOLocalMove(Vector3.zero, playTime).SetEase(Ease.OutElastic);
@@ -560,7 +559,7 @@ public class ModelBox : UIBoxBase
         RightPartTran.DOLocalMove(new Vector3(400, 0, 0), playTime).SetEase(Ease.OutElastic);
         TopLeftPartTran.DOLocalMove(new Vector3(-400, 0, 0), playTime).SetEase(Ease.OutElastic);
         LeftPartTran.DOLocalMove(new Vector3(-400, 0, 0), playTime).SetEase(Ease.OutElastic);
-        BottomPartTran.DOLocalMove(new Vector4(0, -1000, 0), playTime).SetEase(Ease.OutElastic);
+        BottomPartTran.DOLocalMove(new Vector3(0, -1000, 0), playTime).SetEase(Ease.OutElastic);
         // The select part is only deactivated after showTime, so the slide-out can still be seen.
         // With 0 it becomes inactive on the next frame.
         Invoke("HideSelectPartCallBack", showTime);
@@ -578,7 +577,7 @@ public class ModelBox : UIBoxBase
         PlayerCameraTran.localPosition = new Vector3(0.22f, -0.16f, -3f);
         UpdateTopPartTran.localPosition = new Vector3(-400, 120, 0);
         UpdateCenterPartTran.localPosition = new Vector3(400, -180, 0);
-        BottomPartTran.localPosition = new Vector4(0, -1000, 0);
+        BottomPartTran.localPosition = new Vector3(0, -1000, 0);
         UpdateTopPartTran.DOLocalMove(new Vector3(0, 120, 0), playTime).SetEase(Ease.OutElastic);
         UpdateCenterPartTran.DOLocalMove(new Vector3(0, -180, 0), playTime).SetEase(Ease.OutElastic);
         BottomPartTran.DOLocalMove(Vector3.zero, playTime).SetEase(Ease.OutElastic);
@@ -590,7 +589,7 @@ public class ModelBox : UIBoxBase
         UpdateCenterPartTran.DOLocalMove(new Vector3(400, -180, 0), showTime).SetEase(Ease.OutElastic);
         // The bottom bar always uses playTime, so it may still be moving after the upgrade part is
         // deactivated.
-        BottomPartTran.DOLocalMove(new Vector4(0, -1000, 0), playTime).SetEase(Ease.OutElastic);
+        BottomPartTran.DOLocalMove(new Vector3(0, -1000, 0), playTime).SetEase(Ease.OutElastic);
         Invoke("HideUpgradePartCallBack", showTime);
     }
 
@@ -657,10 +656,10 @@ public class ModelBox : UIBoxBase
     /// </summary>
     public void ModelStateChangeListener(int modelId)
     {
-        bool isOneKeyDuoDuoShow = true;
-        int someModelNumber = 5;
+        bool ownsAllGiftModels = true;
+        int giftModelCount = 5;
         int[] playerModelState = PlayerData.Instance.GetModelState();
-        if (playerModelState.Length < someModelNumber)
+        if (playerModelState.Length < giftModelCount)
         {
             return;
         }
@@ -670,13 +669,13 @@ public class ModelBox : UIBoxBase
         {
             modelKeys.Add(playerModelState[i] / 100);
         }
-        HashSet<int> addKeys = new HashSet<int>();
-        for (int i = 1; i <= someModelNumber; i++)
+        HashSet<int> giftModelKeys = new HashSet<int>();
+        for (int i = 1; i <= giftModelCount; i++)
         {
-            addKeys.Add(i);
+            giftModelKeys.Add(i);
         }
-        isOneKeyDuoDuoShow = addKeys.IsSubsetOf(modelKeys);
-        if (isOneKeyDuoDuoShow)
+        ownsAllGiftModels = giftModelKeys.IsSubsetOf(modelKeys);
+        if (ownsAllGiftModels)
         {
             OneKeyDuoDuo.SetActive(false);
             PlayerData.Instance.SetShowPlayerGiftState(true);

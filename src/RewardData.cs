@@ -41,8 +41,7 @@ public class RewardData : IData {
 	{
 		for(int i=1;i<=base.GetDataRow();i++)
 		{
-			PlayerData.ItemType tempType = GetItemType(i);
-			if(tempType == itemType){
+			if(GetItemType(i) == itemType){
 				return i;
 			}
 		}
@@ -51,7 +50,6 @@ public class RewardData : IData {
 
 	public string GetIconNameByItemType(PlayerData.ItemType itemType)
 	{
-		int id = GetIdByItemType (itemType);
-		return GetIconName (id);
+		return GetIconName (GetIdByItemType (itemType));
 	}
 }

@@ -18,8 +18,7 @@ public class SigninRewardData : IData {
 	/// </summary>
 	public int[] GetRewardId(int id)
 	{
-		string str = base.GetProperty ("RewardId", id);
-		return ConvertTool.StringToAnyTypeArray<int> (str, '|');
+		return ConvertTool.StringToAnyTypeArray<int> (base.GetProperty ("RewardId", id), '|');
 	}
 
 	/// <summary>
@@ -27,8 +26,7 @@ public class SigninRewardData : IData {
 	/// </summary>
 	public int[] GetRewardCount(int id)
 	{
-		string str = base.GetProperty ("RewardCount", id);
-		return ConvertTool.StringToAnyTypeArray<int> (str, '|');
+		return ConvertTool.StringToAnyTypeArray<int> (base.GetProperty ("RewardCount", id), '|');
 	}
 
 	public string GetNote(int id)

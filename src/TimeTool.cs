@@ -9,9 +9,8 @@ public class TimeTool  {
 		DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
 		// Appending seven zeros turns seconds into 100 ns ticks: "60" becomes 600000000 ticks, one
 		// minute.
-		long lTime = long.Parse(timeStamp + "0000000");
-		TimeSpan toNow = new TimeSpan(lTime);
-		return dtStart.Add(toNow);
+		long ticks = long.Parse(timeStamp + "0000000");
+		return dtStart.Add(new TimeSpan(ticks));
 	}
 	//转换时间类型
 	public static long DateTimeToTimestamp(DateTime time)

@@ -96,7 +96,7 @@ namespace PathologicalGames
             Transform target = parent != null ? parent : transform;
             if (inst == null)
             {
-                inst = ((GameObject)Object.Instantiate(prefab.gameObject, target)).transform;
+                inst = Object.Instantiate(prefab.gameObject, target).transform;
                 inst.name = prefab.name;
             }
             else

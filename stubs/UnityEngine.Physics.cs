@@ -504,7 +504,7 @@ namespace UnityEngine
             Rigidbody rb = c.attachedRigidbody;
             GameObject bodyGo = rb != null ? rb.gameObject : null;
             if (go != null) go.SendMessage(msg, arg, SendMessageOptions.DontRequireReceiver);
-            if (bodyGo != null && !ReferenceEquals(bodyGo, go) && bodyGo != null)
+            if (bodyGo != null && !ReferenceEquals(bodyGo, go))
                 bodyGo.SendMessage(msg, arg, SendMessageOptions.DontRequireReceiver);
         }
 
