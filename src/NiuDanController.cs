@@ -77,10 +77,10 @@ public class NiuDanController : MonoBehaviour
     
     private void InitInitialSpeed(float speed)
     {
-        Vector3 vec = Random.onUnitSphere;
+        Vector3 direction = Random.onUnitSphere;
         // Only the vertical component is flipped up, so the launch never points downward.
-        vec.y = Mathf.Abs(vec.y);
-        rb.velocity = vec * targetSpeed;
+        direction.y = Mathf.Abs(direction.y);
+        rb.velocity = direction * targetSpeed;
     }
 
     private void DownToGroud()
