@@ -142,8 +142,8 @@ public class MainInterfaceControl : UIBoxBase
         // Same 8888 score-per-spin rule as in Show; setting TotalTurnNum also refreshes the badge
         // through its setter.
         TotalTurnNum = SingletonBase<PlayerData>.Instance.GetItemNum (PlayerData.ItemType.Score) / NiuDanMachineBoxControl.useScore;
-        // Random.Range with int arguments excludes the upper bound, so voiceIndex is 1 to 7 and the sound
-        // id is 101, 201 ... 701.
+        // Random.Range with int arguments excludes the upper bound, so voiceIndex is 1 to 7 and the
+        // sound id is 101, 201 ... 701.
         int voiceIndex = UnityEngine.Random.Range(1,8);
         AudioManger.Instance.PlaySound(AudioManger.SoundName.StartGame, voiceIndex*100 + 1);
         // Background music is held back 4.9 seconds so it starts after the intro voice has had

@@ -23,7 +23,7 @@ public class SpaceCoin : SpaceItemBase
 	public override void Init()
 	{
 		base.Init();
-		// Init also runs for edit mode previews; the startAngle spin is applied only in play mode.
+		// Init also runs for edit mode previews; the random spin is applied only in play mode.
 		if (Application.isPlaying) {
 			// Integer overload, giving a starting angle of 0 to 179 degrees.
 			startAngle = Random.Range(0, 180);
